@@ -1,0 +1,68 @@
+using System;
+using System.Text;
+using PARAMETERDLLLib;
+
+namespace DriveManagerCtrl.Source
+{
+	#region public class ByteStringProperties
+	public class ByteStringProperties
+	{
+		public uint NumberOfBytes { get; private set; }
+		public char Separaror { get; private set; }
+
+		private ByteStringProperties(uint numberOfBytes, char separaror) {
+			NumberOfBytes = numberOfBytes;
+			Separaror = separaror;
+		}
+
+		/// <summary>
+		/// True only for four components separated by '.'.
+		/// </summary>
+		public bool IsIpAddress() {
+			return NumberOfBytes == 4 && Separaror == '.';
+		}
+
+		private static uint GetNumOfComponentsValue(IStaticParameterProperties2 staticProp2) {
+			if (staticProp2 == null) {
+				return 0;
+			}
+			dynamic v = staticProp2["COMPONENTCOUNT"];
+			// The component count is used only when it arrives as a ulong; any other type counts
+			// as 0.
+			if ((v is ulong)) {
+				uint n = Convert.ToUInt32(v);
+				return n;
+			}
+			return 0;
+		}
+
+		private static char GetSeparatorValue(IStaticParameterProperties2 staticProp2) {
+			if (staticProp2 == null) {
+				return ' ';
+			}
+			dynamic v = staticProp2["COMPONENTSEPARATOR"];
+			// The separator is a UTF-16 code unit; its two bytes are decoded back into a single
+			// char, with a space as the fallback.
+			if ((v is ushort)) {
+				byte[] bytes = BitConverter.GetBytes(v);
+				string s = Encoding.Unicode.GetString(bytes);
+				if (s.Length == 1) {
+					return s[0];
+				}
+			}
+			return ' ';
+		}
+
+		public static ByteStringProperties Create(IStaticParameterProperties2 staticProp2) {
+
+			uint noc = GetNumOfComponentsValue(staticProp2);
+			char sep = GetSeparatorValue(staticProp2);
+			// Returns null when the component count is missing or 0, even if a separator was read.
+			if (noc == 0) {
+				return null;
+			}
+			return new ByteStringProperties(noc, sep);
+		}
+	}
+	#endregion // public class ByteStringProperties
+}
