@@ -3,7 +3,7 @@ using System;
 using System.Windows.Forms;
 using System.Text;
 using DriveManagerCtrl.Source;
-using DriveManagerCtrl.Source.FileLogger;
+using static DriveManagerCtrl.Source.FileLogger;
 
 namespace DriveManagerCtrl
 {

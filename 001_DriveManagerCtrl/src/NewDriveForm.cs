@@ -150,7 +150,7 @@ namespace DriveManagerCtrl
             {
                 // Nothing happens unless SetDriveDescriptor was called with a descriptor first.
                 SetControlsSelection(_driveDescriptor.SoftwareVersion, _driveDescriptor.PudFile, _driveDescriptor.PowerSize, _driveDescriptor.Voltage, 
-                    DriveDescriptor.OptionA, _driveDescriptor.OptionB, _driveDescriptor.OptionC0, _driveDescriptor.OptionC1);
+                    _driveDescriptor.OptionA, _driveDescriptor.OptionB, _driveDescriptor.OptionC0, _driveDescriptor.OptionC1);
             }
         }
 
@@ -365,7 +365,7 @@ namespace DriveManagerCtrl
         {
             // Several records can share one AocVersion, so versions are added once each, in the
             // set's order.
-            _driveDbRecords = DriveDatabase.GetDriveDbRecords()[_driveSeries];
+            _driveDbRecords = P400DriveDatabase.GetDriveDbRecords()[_driveSeries];
 
             foreach (var driveDbRecord in _driveDbRecords)
             {
@@ -480,8 +480,8 @@ namespace DriveManagerCtrl
             // value, then the series, a backslash and the file name.
             string pudFilePath = Constants.MCT10SharedSourcePath + _driveSeries + @"\" + pudSelectionComboBox.Text;
 
-            // Option A is not passed here. LoadSettings reads it from the static
-            // DriveDescriptor.OptionA.
+            // Option A is not passed here. LoadSettings reads it back from the descriptor's
+            // OptionA.
             _driveDescriptor = new DriveDescriptor(_driveSeries, softwareVersionComboBox.Text, _databaseVersion,
                 pudFilePath, optionBcomboBox.Text,
                 optionC0comboBox.Text, optionC1comboBox.Text);

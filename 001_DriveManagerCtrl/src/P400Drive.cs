@@ -7,7 +7,7 @@ using DriveManagerCtrl.Interfaces;
 using DriveManagerCtrl.Source;
 using DriveManagerCtrl.Source.P600Xml;
 using DriveManagerCtrl.Source.Snapshot;
-using DriveManagerCtrl.Source.FileLogger;
+using static DriveManagerCtrl.Source.FileLogger;
 
 namespace DriveManagerCtrl
 {
@@ -189,7 +189,7 @@ namespace DriveManagerCtrl
                     {
                         // SetValues (one batch over the IPC wire) instead of one SetValue
                         // round-trip per queued param.
-                        var r = newSession.SetValues(queued, notifyDeviceValueChange: 1);
+                        var r = newSession.SetValues(queued, setup: 1);
                         ApplyAffected(r.Affected);
                     }
                     catch (Exception ex)
@@ -232,7 +232,7 @@ namespace DriveManagerCtrl
                     int rv;
                     // Applied to the local dyn props first so the UI shows the new value right
                     // away. The return code is ignored.
-                    dyn.SetCurrentValue(notifyDeviceValueChange: 1, index: index, value: raw, retVal: out rv);
+                    dyn.SetCurrentValue(setup: 1, index: index, value: raw, retVal: out rv);
                 }
                 RecordLocalWrite(id, raw);
                 // A local write always reports success.
@@ -241,7 +241,7 @@ namespace DriveManagerCtrl
 
             try
             {
-                var r = s.SetValue(id, ValueDto.FromInt32(raw), notifyDeviceValueChange: 1);
+                var r = s.SetValue(id, ValueDto.FromInt32(raw), setup: 1);
                 ApplyAffected(r.Affected);
                 // A zero RetVal from the drive is reported as failure.
                 return r.RetVal != 0;
@@ -296,7 +296,7 @@ namespace DriveManagerCtrl
                 if (batching) return true;       // sent together at flush
                 try
                 {
-                    var r = s.SetValue(paramID, ValueDto.FromInt32(rawValue), notifyDeviceValueChange: 1);
+                    var r = s.SetValue(paramID, ValueDto.FromInt32(rawValue), setup: 1);
                     ApplyAffected(r.Affected);
                 }
                 catch (Exception ex)
@@ -312,7 +312,7 @@ namespace DriveManagerCtrl
             if (_dynByNumber.TryGetValue(paramID.Number, out var dyn))
             {
                 int rv;
-                dyn.SetCurrentValue(notifyDeviceValueChange: 1, index: paramID.Index, value: rawValue, retVal: out rv);
+                dyn.SetCurrentValue(setup: 1, index: paramID.Index, value: rawValue, retVal: out rv);
             }
             RecordLocalWrite(paramID, rawValue);
             return true;
@@ -336,7 +336,7 @@ namespace DriveManagerCtrl
             if (s == null) return;          // no session → nothing to send
             try
             {
-                var r = s.SetValues(batch, notifyDeviceValueChange: 1);
+                var r = s.SetValues(batch, setup: 1);
                 ApplyAffected(r.Affected);
             }
             catch (Exception ex)

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using DriveManagerCtrl.Interfaces;
 using DriveManagerCtrl.Source;
-using DriveManagerCtrl.Source.FileLogger;
+using static DriveManagerCtrl.Source.FileLogger;
 using DriveManagerCtrl.Source.P600Xml;
 
 namespace DriveManagerCtrl

@@ -6,7 +6,7 @@ namespace DriveManagerCtrl
     /// <summary>
     /// Identifier for a parameter (device independent) - consisting of a number and, if array data, an index
     /// </summary>
-    public class ParameterID : IComparable
+    public class ParameterID : IComparable, Interfaces.IParameterID
     {
         private ushort _index;
         /// <summary>
@@ -120,14 +120,14 @@ namespace DriveManagerCtrl
         }
     }
 
-    internal class ParameterIDEqualityComparer : IEqualityComparer<ParameterID>
+    internal class ParameterIDEqualityComparer : IEqualityComparer<Interfaces.IParameterID>
     {
-        public bool Equals(ParameterID x, ParameterID y)
+        public bool Equals(Interfaces.IParameterID x, Interfaces.IParameterID y)
         {
             return x.Equals(y);
         }
 
-        public int GetHashCode(ParameterID obj)
+        public int GetHashCode(Interfaces.IParameterID obj)
         {
             return obj.GetHashCode();
         }

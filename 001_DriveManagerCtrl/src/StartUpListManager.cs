@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using DriveManagerCtrl.Interfaces;
 using DriveManagerCtrl.Source;
 using TCatSysManagerLib;
 using System.Xml;
@@ -31,7 +32,7 @@ namespace DriveManagerCtrl
 			// Map<ParameterID, List<XmlNode>> map filled with all existing startup list nodes 
 			// found in TwinCAT project
 
-			Dictionary<ParameterID, List<XmlNode>> existingParameterNodes = new Dictionary<ParameterID, List<XmlNode>>();
+			Dictionary<IParameterID, List<XmlNode>> existingParameterNodes = new Dictionary<IParameterID, List<XmlNode>>();
 			// Entries with several nodes for the same parameter are grouped so each download-order
 			// occurrence can reuse one existing node.
 			foreach (XmlNode childNode in initCmdsNode.ChildNodes) {
@@ -46,7 +47,7 @@ namespace DriveManagerCtrl
 
 			// Remove all existing startup list nodes found in TwinCAT project
 
-			foreach (KeyValuePair<ParameterID, List<XmlNode>> keyValuePair in existingParameterNodes) {
+			foreach (KeyValuePair<IParameterID, List<XmlNode>> keyValuePair in existingParameterNodes) {
 				// All drive-parameter nodes are detached first so that the re-append below follows
 				// the drive's download order; nodes not reused stay removed.
 				foreach (XmlNode childNode in keyValuePair.Value) {
@@ -56,7 +57,7 @@ namespace DriveManagerCtrl
 
 			// Iterate list of all downloadable parameters
 
-			foreach (Parameter param in drive.GetStartUpListParametersInDownloadOrder()) {
+			foreach (DriveParameter param in drive.GetStartUpListParametersInDownloadOrder()) {
 
 				if (existingParameterNodes.ContainsKey(param.ParameterID)) {
 
@@ -118,7 +119,7 @@ namespace DriveManagerCtrl
 					XmlNodeList dataNodes = childNode.SelectNodes("Data");
 					if (dataNodes.Count == 1) {
 						XmlNode dataNode = dataNodes.Item(0);
-						Parameter param = drive.GetParameter(parameterID);
+						DriveParameter param = drive.GetParameter(parameterID) as DriveParameter;
 						if (param != null) {
 							// Only nodes with exactly one Data child are read; unknown parameter
 							// IDs are ignored.
@@ -142,7 +143,7 @@ namespace DriveManagerCtrl
 		/// New commands use transition PS, timeout 0 and Ccs 1, with a CDATA comment such as "Name
 		/// (P" + ParameterID + ")".
 		/// </summary>
-		private static void CreateInitCmdNode(Parameter param, XmlDocument doc, XmlNode initCmdsNode) {
+		private static void CreateInitCmdNode(DriveParameter param, XmlDocument doc, XmlNode initCmdsNode) {
 			XmlElement initCmdNode = doc.CreateElement("InitCmd");
 			initCmdsNode.AppendChild(initCmdNode);
 
@@ -160,7 +161,7 @@ namespace DriveManagerCtrl
 			AddTag(param, doc, initCmdNode, "Data", param.ParamValue.Data);
 		}
 
-		private static void AddTag(Parameter param, XmlDocument doc, XmlElement initCmdNode, string tag, string value) {
+		private static void AddTag(DriveParameter param, XmlDocument doc, XmlElement initCmdNode, string tag, string value) {
 			XmlElement tagNode = doc.CreateElement(tag);
 			tagNode.InnerText = value;
 			initCmdNode.AppendChild(tagNode);

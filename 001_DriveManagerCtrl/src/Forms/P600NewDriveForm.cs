@@ -117,9 +117,9 @@ namespace DriveManagerCtrl.Forms
 
             foreach (var driveOption in P600DriveManager.GetOptions(_driveSeries, softwareVersionComboBox.Text, 2).Values)
             {
-                if (driveOption.Name != DriveDescriptor.NoOption)
+                if (driveOption.OptionName != DriveDescriptor.NoOption)
                 {
-                    optionBcomboBox.Items.Add(driveOption.Name);
+                    optionBcomboBox.Items.Add(driveOption.OptionName);
                 }
             }
 

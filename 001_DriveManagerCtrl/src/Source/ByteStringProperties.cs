@@ -53,6 +53,18 @@ namespace DriveManagerCtrl.Source
 			return ' ';
 		}
 
+		/// <summary>
+		/// Same rule over the static properties of a snapshot or XML parameter: the first character
+		/// of the separator, a space when there is none.
+		/// </summary>
+		internal static ByteStringProperties Create(P600Xml.IStaticProps staticProps) {
+			if (staticProps.ComponentCount <= 0) {
+				return null;
+			}
+			string separator = staticProps.ComponentSeparator;
+			return new ByteStringProperties((uint)staticProps.ComponentCount, string.IsNullOrEmpty(separator) ? ' ' : separator[0]);
+		}
+
 		public static ByteStringProperties Create(IStaticParameterProperties2 staticProp2) {
 
 			uint noc = GetNumOfComponentsValue(staticProp2);

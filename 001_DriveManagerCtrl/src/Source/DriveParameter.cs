@@ -658,15 +658,15 @@ namespace DriveManagerCtrl.Source
             }
 
             /// <summary>
-            /// Returns false for null. Only drives loaded from file record the polled value and
-            /// mark themselves polled; for other drives both stay unchanged here.
+            /// Returns false for null. Only start-up drives (not online) record the polled value
+            /// and mark themselves polled; for other drives both stay unchanged here.
             /// </summary>
             public bool SetPolledValue(object value)
             {
                 // This should only be done for non-server drives,
                 // since for server drives all the properties
                 // are updated by core during the next poll.
-                if (Parameter.Drive.DriveType == DriveType.FromFile)
+                if (Parameter.Drive.DriveType == DriveType.Startup)
                 {                                      
                     _polledValue = value;
                     _isPolled = true;
@@ -1355,7 +1355,7 @@ namespace DriveManagerCtrl.Source
 
             public bool HasHexFormat()
             {
-                return this.Parameter._staticProp.DisplayFormat == (int)ParameterFormat.IntHex;
+                return this.Parameter._staticProp.DisplayFormat == (int)ParameterDisplayFormat.DISPLAY_FORMAT_HEX;
             }
 
             public static string HexSuffix = "hex";
@@ -1366,7 +1366,7 @@ namespace DriveManagerCtrl.Source
             /// </summary>
             private static DateTime CTimeToDate(long ctime)
             {
-                DateTime time = DateTime.UnixEpoch.AddSeconds(ctime).ToLocalTime();
+                DateTime time = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddSeconds(ctime).ToLocalTime();
                 return time;
             }
 
@@ -1379,12 +1379,12 @@ namespace DriveManagerCtrl.Source
             /// </summary>
             private string GetValueByDisplayFormat(object rawValue)
             {
-                if (this.Parameter._staticProp.DisplayFormat == (int)ParameterFormat.IntBinary)
+                if (this.Parameter._staticProp.DisplayFormat == (int)ParameterDisplayFormat.DISPLAY_FORMAT_BINARY)
                 {
                     int digits = Convert.ToString(this.MaxValueAsInt, 2).ToString().Length;
                     return "" + Convert.ToString((int)rawValue, 2).PadLeft(digits, '0') + "bin";
                 }
-                else if (this.Parameter._staticProp.DisplayFormat == (int)ParameterFormat.IntHex)
+                else if (this.Parameter._staticProp.DisplayFormat == (int)ParameterDisplayFormat.DISPLAY_FORMAT_HEX)
                 {
                     if (this.MaxValueAsInt == 255)
                     {
@@ -1399,7 +1399,7 @@ namespace DriveManagerCtrl.Source
                         return ((int)rawValue).ToString("X8") + HexSuffix;
                     }
                 }
-                else if (this.Parameter._staticProp.DisplayFormat == (int)ParameterFormat.IntAssigned)
+                else if (this.Parameter._staticProp.DisplayFormat == (int)ParameterDisplayFormat.DISPLAY_FORMAT_SET)
                 {
                     string binaryAsString = Convert.ToString((int)rawValue, 2);
                     string bitSequence = "{";

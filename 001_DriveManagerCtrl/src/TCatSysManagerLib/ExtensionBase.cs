@@ -9,11 +9,10 @@ namespace TCatSysManagerLib
 {
    /// <summary>
    /// Imported COM interface: the GUID must match the type registered by the system manager, or
-   /// casting the COM object to this interface fails. TypeIdentifier lets it stand in for the type
-   /// from the interop assembly.
+   /// casting the COM object to this interface fails. Declared here in place of the interop
+   /// assembly's type, so a host or a test can hand in its own implementation.
    /// </summary>
    [ComImport, Guid("5E6EBF04-502E-4C85-AB85-C540F45E1767")]
-   [TypeIdentifier]
    public interface ITcSmExtensionPP3 : ITcSmExtensionPP2
    {
 
@@ -40,7 +39,6 @@ namespace TCatSysManagerLib
    // Richtet eine Schnittstelle ein, über die auf die Eigenschaften und die Methodensätze der Baumelemente der
    // Systemverwaltung zugegriffen werden kann
    [ComImport, Guid("A935C4B0-668C-42C9-9815-0441FCB623C6")]
-   [TypeIdentifier]
    public interface ITcSmTreeItem : IEnumerable
    {
       

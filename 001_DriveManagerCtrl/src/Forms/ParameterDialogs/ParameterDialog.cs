@@ -5,7 +5,7 @@ namespace DriveManagerCtrl.Forms.ParameterDialogs
 {
     public class ParameterDialog : Form
     {
-        protected readonly Parameter _parameter;
+        protected readonly DriveParameter _parameter;
         public string Value { get; protected set; }
 
         /// <summary>
@@ -16,7 +16,7 @@ namespace DriveManagerCtrl.Forms.ParameterDialogs
         {
         }
 
-        protected ParameterDialog(Parameter parameter)
+        protected ParameterDialog(DriveParameter parameter)
         {
             _parameter = parameter;
         }

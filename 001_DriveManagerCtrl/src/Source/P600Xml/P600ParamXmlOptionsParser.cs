@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.IO;
 using System.Xml;
 
 namespace DriveManagerCtrl.Source.P600Xml

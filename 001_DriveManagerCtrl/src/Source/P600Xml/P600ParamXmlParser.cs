@@ -1,4 +1,7 @@
+using System;
+using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using System.Xml;
 
 namespace DriveManagerCtrl.Source.P600Xml

@@ -37,7 +37,7 @@ namespace DriveManagerCtrl.Source.P600Xml
 
             // Only exact "kW" and "KW" are removed; "kw" stays, and the lookup would then miss.
             if (result.TryGetValue(DriveInfoTokens.Power, out string? power))
-                result[DriveInfoTokens.Power] = power.Replace("kW", string.Empty, StringComparison.Ordinal).Replace("KW", string.Empty, StringComparison.Ordinal);
+                result[DriveInfoTokens.Power] = power.Replace("kW", string.Empty).Replace("KW", string.Empty);
 
             // Strips one trailing 'V' or 'v', so "400V" becomes "400".
             if (result.TryGetValue(DriveInfoTokens.Voltage, out string? voltage) && voltage.EndsWith("V", StringComparison.OrdinalIgnoreCase))

@@ -65,7 +65,7 @@ namespace DriveManagerCtrl.Source.P600Xml
 
         /// <summary>
         /// Choice keys outside the limits are hidden, and a limit equal to XmlNone.Value is not
-        /// applied. Items have the form "key: description".
+        /// applied. Items have the form "key:description", the form Choice.CreateChoice parses.
         /// </summary>
         public void GetEnumeratedValuesList(int setup, int index, out IEnumerator choices)
         {
@@ -75,7 +75,7 @@ namespace DriveManagerCtrl.Source.P600Xml
             {
                 if (min != XmlNone.Value && kv.Key < min) continue;
                 if (max != XmlNone.Value && kv.Key > max) continue;
-                list.Add($"{kv.Key}: {kv.Value}");
+                list.Add($"{kv.Key}:{kv.Value}");
             }
             choices = list.GetEnumerator();
         }

@@ -3,8 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using DriveManager.Ipc.Contract;
 using DriveManagerCtrl.Source.P600Xml;
-using DriveParameter;
-using Interop.TCatSysManagerLib;
+using static DriveManagerCtrl.Source.DriveParameter;
+using TCatSysManagerLib;
 
 namespace DriveManagerCtrl.Source.Snapshot
 {
@@ -36,11 +36,11 @@ namespace DriveManagerCtrl.Source.Snapshot
 
         public static DriveDescriptor FromDescriptorDto(DriveDescriptorDto d)
         {
-            // P500 drives are rebuilt from the info string, all other families from database
+            // P600 drives are rebuilt from the info string, all other families from database
             // version, PUD file and options C0/C1; fields not passed to the chosen constructor are
             // not restored.
-            return d.Family == (int)DriveFamily.P500
-                ? new DriveDescriptor(d.DriveSeries, d.SoftwareVersion, d.DriveInfoString, d.OptionB)
+            return d.Family == (int)DriveFamily.P600
+                ? new DriveDescriptor(d.DriveSeries, d.SoftwareVersion, d.DriveInfoString, d.OptionA, d.OptionB)
                 : new DriveDescriptor(d.DriveSeries, d.SoftwareVersion, d.DatabaseVersion, d.PudFile, d.OptionB, d.OptionC0, d.OptionC1);
         }
 

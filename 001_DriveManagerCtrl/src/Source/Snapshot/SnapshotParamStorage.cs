@@ -1,4 +1,4 @@
-using DriveParameter;
+using static DriveManagerCtrl.Source.DriveParameter;
 
 namespace DriveManagerCtrl.Source.Snapshot
 {

@@ -1,0 +1,51 @@
+using System;
+using System.IO;
+using Microsoft.Win32;
+
+// The tests share the registry settings and the helper-process environment variables.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+namespace DriveManagerCtrl.Tests
+{
+    /// <summary>
+    /// Points the plug-in at the stand-in installed data under stubs/ the way an installation does:
+    /// through its HKLM settings. Dispose removes what was written.
+    /// </summary>
+    internal sealed class InstalledData : IDisposable
+    {
+        public const string P600Key = @"SOFTWARE\Dorrevia Drives\XMLDB";
+        public const string SharedSourceKey = @"SOFTWARE\Dorrevia Drives\SharedSource";
+
+        public static string RepoRoot
+        {
+            get
+            {
+                var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+                while (dir != null && !File.Exists(Path.Combine(dir.FullName, "DriveManager.slnx")))
+                    dir = dir.Parent;
+                return dir?.FullName ?? throw new DirectoryNotFoundException("repository root");
+            }
+        }
+
+        public static string P600DataPath => Path.Combine(RepoRoot, "stubs", "P600Data");
+        public static string P400DataPath => Path.Combine(RepoRoot, "stubs", "P400Data");
+
+        public InstalledData(string p600Path = null, string sharedSourcePath = null)
+        {
+            Set(P600Key, "DriveTablePath", p600Path ?? P600DataPath);
+            Set(SharedSourceKey, "Path", sharedSourcePath ?? P400DataPath);
+        }
+
+        private static void Set(string key, string name, string value)
+        {
+            using (var k = Registry.LocalMachine.CreateSubKey(key))
+                k.SetValue(name, value);
+        }
+
+        public void Dispose()
+        {
+            Registry.LocalMachine.DeleteSubKeyTree(P600Key, false);
+            Registry.LocalMachine.DeleteSubKeyTree(SharedSourceKey, false);
+        }
+    }
+}
