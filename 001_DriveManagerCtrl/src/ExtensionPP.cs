@@ -266,10 +266,7 @@ namespace DriveManagerCtrl
             {
                 foreach (IParameter parameter in group.Parameters)
                 {
-                    int rowIndex = ParameterGrid.Rows.Add(parameter.ParameterID.ToString(), parameter.Name, null, parameter.Unit,
-                        StartUpDrive.IsInStartUpList(parameter.ParameterID));
-                    DataGridViewRow row = ParameterGrid.Rows[rowIndex];
-                    row.Tag = parameter;
+                    DataGridViewCell valueCell = new DataGridViewTextBoxCell();
                     if (parameter.IsEnumerated)
                     {
                         var choiceCell = new DataGridViewComboBoxCell();
@@ -278,9 +275,15 @@ namespace DriveManagerCtrl
                         {
                             choiceCell.Items.Add(parameter.Value);
                         }
-                        row.Cells[ValueColumn] = choiceCell;
+                        valueCell = choiceCell;
                     }
-                    row.Cells[ValueColumn].Value = parameter.Value;
+                    var row = new DataGridViewRow { Tag = parameter };
+                    row.Cells.AddRange(new DataGridViewTextBoxCell { Value = parameter.ParameterID.ToString() },
+                        new DataGridViewTextBoxCell { Value = parameter.Name }, valueCell,
+                        new DataGridViewTextBoxCell { Value = parameter.Unit },
+                        new DataGridViewCheckBoxCell { Value = StartUpDrive.IsInStartUpList(parameter.ParameterID) });
+                    valueCell.Value = parameter.Value;
+                    row = ParameterGrid.Rows[ParameterGrid.Rows.Add(row)];
                     row.Cells[ValueColumn].ReadOnly = !parameter.IsWritable;
                     row.Cells[StartUpColumn].ReadOnly = !parameter.IsSupportedByStartUpList;
                 }

@@ -144,7 +144,7 @@ namespace DriveManagerCtrl.Tests
             using (var form = new P600NewDriveForm("PX60AB", "Drive 1"))
             {
                 form.Show();
-                Assert.Equal(new[] { "02.00", "01.20", "01.10" }, Items(form, "softwareVersionComboBox"));
+                Assert.Equal(new[] { "01.20", "01.10", "01.00" }, Items(form, "softwareVersionComboBox"));
                 Get<ComboBox>(form, "softwareVersionComboBox").Text = "01.20";
                 Assert.Equal(new[] { "1.5", "3.0" }, Items(form, "powerSizeComboBox"));
                 Get<ComboBox>(form, "powerSizeComboBox").Text = "3.0";

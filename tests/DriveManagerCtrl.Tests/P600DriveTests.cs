@@ -69,8 +69,8 @@ namespace DriveManagerCtrl.Tests
             {
                 // The table lists a 1-phase drive, the description file has no such variant.
                 Assert.Null(Create("01.20", "1.5", "1x200-240V", DriveDescriptor.NoOption));
-                // Version 02.00 names a description file that is not installed.
-                Assert.Null(Create("02.00", "1.5", "3x380-480V", DriveDescriptor.NoOption));
+                // Version 01.00 names a description file that is not installed.
+                Assert.Null(Create("01.00", "1.5", "3x380-480V", DriveDescriptor.NoOption));
             }
         }
 
@@ -79,9 +79,9 @@ namespace DriveManagerCtrl.Tests
         {
             using (new InstalledData())
             {
-                Assert.Equal(new[] { "01.10", "01.20", "02.00" }, P600DriveManager.GetSoftwareVersions(Series));
+                Assert.Equal(new[] { "01.00", "01.10", "01.20" }, P600DriveManager.GetSoftwareVersions(Series));
                 Assert.Equal(new[] { "1.5", "3.0" }, P600DriveManager.GetPowerSizes(Series, "01.20"));
-                Assert.Equal(new[] { "1.5" }, P600DriveManager.GetPowerSizes(Series, "02.00"));
+                Assert.Equal(new[] { "1.5" }, P600DriveManager.GetPowerSizes(Series, "01.00"));
                 Assert.Equal(new[] { "3x380-480V", "1x200-240V" }, P600DriveManager.GetDisplayVoltagePhaseTexts(Series, "01.20", "1.5"));
                 string info = P600DriveManager.GetDriveInfoString(Series, "01.20", "3.0", "3x380-480V");
                 Assert.Equal("D=PX60AB;R=01.20;W=3.0kW;V=380-480V;P=3;B=PX60AB;DV=3x380-480V", info);
