@@ -96,6 +96,7 @@ namespace DriveManagerCtrl
             }
             if (bSaveAndValidate)
             {
+                ParameterGrid.EndEdit();
                 StartUpListManager.ApplyParameterValuesToTwinCatProject(_treeItem, StartUpDrive);
             }
             else
@@ -159,21 +160,13 @@ namespace DriveManagerCtrl
         internal bool CreateDrives(DriveDescriptor descriptor)
         {
             BothDrives bothDrives;
-            try
+            using (new WaitCursorScope())
             {
-                using (new WaitCursorScope())
-                {
-                    bothDrives = BothDrives.Create(descriptor);
-                }
-            }
-            catch (Exception ex)
-            {
-                FileLogger.Log.Error("CreateDrives: " + ex.Message);
-                bothDrives = null;
+                bothDrives = BothDrives.Create(descriptor);
             }
             if (bothDrives == null)
             {
-                ShowMessage("The drive " + descriptor?.DriveSeries + " could not be created.");
+                ShowMessage("The drive " + descriptor.DriveSeries + " could not be created.");
                 return false;
             }
 
@@ -195,7 +188,7 @@ namespace DriveManagerCtrl
         /// Numeric text is checked against the parameter's range first; a refused value is said on
         /// the page and not set.
         /// </summary>
-        internal bool ApplyValue(IParameter parameter, string text)
+        private void ApplyValue(IParameter parameter, string text)
         {
             if (IsNumeric(parameter, out double min, out double max))
             {
@@ -205,20 +198,19 @@ namespace DriveManagerCtrl
                 {
                     case NumericInputStatus.Empty:
                         ShowMessage(parameter.Name + ": enter a value.");
-                        return false;
+                        return;
                     case NumericInputStatus.NotANumber:
                         ShowMessage(parameter.Name + ": '" + text + "' is not a number.");
-                        return false;
+                        return;
                     case NumericInputStatus.OutOfRange:
                         ShowMessage(parameter.Name + ": the value must be between " + parameter.ParamValue.MinValue +
                             " and " + parameter.ParamValue.MaxValue + ".");
-                        return false;
+                        return;
                 }
                 text = NumericInputValidator.Normalize(text, CultureInfo.CurrentCulture);
             }
             StartUpDrive.SetParameterValue(parameter.ParameterID, text);
             ShowMessage("");
-            return true;
         }
 
         private static bool IsNumeric(IParameter parameter, out double min, out double max)
@@ -285,7 +277,6 @@ namespace DriveManagerCtrl
                     valueCell.Value = parameter.Value;
                     row = ParameterGrid.Rows[ParameterGrid.Rows.Add(row)];
                     row.Cells[ValueColumn].ReadOnly = !parameter.IsWritable;
-                    row.Cells[StartUpColumn].ReadOnly = !parameter.IsSupportedByStartUpList;
                 }
             }
             _filling = false;
@@ -313,28 +304,34 @@ namespace DriveManagerCtrl
 
         private void ParameterGrid_CellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
-            if (_filling || e.RowIndex < 0)
+            if (_filling || e.RowIndex < 0 || e.ColumnIndex != ValueColumn)
             {
                 return;
             }
             DataGridViewRow row = ParameterGrid.Rows[e.RowIndex];
-            var parameter = (IParameter)row.Tag;
-            if (e.ColumnIndex == ValueColumn)
-            {
-                ApplyValue(parameter, row.Cells[ValueColumn].Value as string ?? "");
-            }
-            else if (e.ColumnIndex == StartUpColumn)
-            {
-                if (true.Equals(row.Cells[StartUpColumn].Value))
-                {
-                    StartUpDrive.AddToStartUpList(parameter.ParameterID);
-                }
-                else
-                {
-                    StartUpDrive.RemoveFromStartUpList(parameter.ParameterID);
-                }
-            }
+            ApplyValue((IParameter)row.Tag, row.Cells[ValueColumn].Value as string ?? "");
             BeginInvokeIfShown(RefreshParameterRows);
+        }
+
+        /// <summary>
+        /// A click on the start-up mark adds the parameter to the start-up list or removes it.
+        /// </summary>
+        internal void ToggleStartUpMark(int rowIndex)
+        {
+            var parameter = (IParameter)ParameterGrid.Rows[rowIndex].Tag;
+            if (!parameter.IsSupportedByStartUpList)
+            {
+                return;
+            }
+            if (StartUpDrive.IsInStartUpList(parameter.ParameterID))
+            {
+                StartUpDrive.RemoveFromStartUpList(parameter.ParameterID);
+            }
+            else
+            {
+                StartUpDrive.AddToStartUpList(parameter.ParameterID);
+            }
+            RefreshParameterRows();
         }
 
         /// <summary>
@@ -354,11 +351,11 @@ namespace DriveManagerCtrl
         }
 
         /// <summary>
-        /// Check boxes and choice lists take the value as soon as it is picked.
+        /// Choice lists take the value as soon as it is picked.
         /// </summary>
         private void ParameterGrid_CurrentCellDirtyStateChanged(object sender, EventArgs e)
         {
-            if (ParameterGrid.IsCurrentCellDirty && !(ParameterGrid.CurrentCell is DataGridViewTextBoxCell))
+            if (ParameterGrid.IsCurrentCellDirty && ParameterGrid.CurrentCell is DataGridViewComboBoxCell)
             {
                 ParameterGrid.CommitEdit(DataGridViewDataErrorContexts.Commit);
             }
@@ -440,9 +437,16 @@ namespace DriveManagerCtrl
             ParameterGrid.Columns.Add(new DataGridViewTextBoxColumn { HeaderText = "Name", ReadOnly = true, Width = 220 });
             ParameterGrid.Columns.Add(new DataGridViewTextBoxColumn { HeaderText = "Value", Width = 180 });
             ParameterGrid.Columns.Add(new DataGridViewTextBoxColumn { HeaderText = "Unit", ReadOnly = true, Width = 60 });
-            ParameterGrid.Columns.Add(new DataGridViewCheckBoxColumn { HeaderText = "Start-up list", Width = 90 });
+            ParameterGrid.Columns.Add(new DataGridViewCheckBoxColumn { HeaderText = "Start-up list", ReadOnly = true, Width = 90 });
             ParameterGrid.CellValueChanged += ParameterGrid_CellValueChanged;
             ParameterGrid.CurrentCellDirtyStateChanged += ParameterGrid_CurrentCellDirtyStateChanged;
+            ParameterGrid.CellClick += (s, e) =>
+            {
+                if (e.RowIndex >= 0 && e.ColumnIndex == StartUpColumn)
+                {
+                    ToggleStartUpMark(e.RowIndex);
+                }
+            };
             ParameterGrid.DataError += (s, e) => e.ThrowException = false;
             parameterPage.Controls.Add(ParameterGrid);
             parameterPage.Controls.Add(GroupTree);
