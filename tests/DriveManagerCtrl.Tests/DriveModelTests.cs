@@ -133,17 +133,17 @@ namespace DriveManagerCtrl.Tests
             drive.SetParameterValue(new ParameterID(341), "12.5");
             drive.SetParameterValue(new ParameterID(342), "4");
             drive.AddToStartUpList(new ParameterID(510));
-            var item = new TreeItem(SlaveXml);
+            var item = new XmlTreeItem(SlaveXml);
 
             Assert.True(StartUpListManager.ApplyParameterValuesToTwinCatProject(item, drive));
 
-            var cmds = item.Doc.SelectNodes("//InitCmds/InitCmd").Cast<XmlElement>()
+            var cmds = item.Document.SelectNodes("//InitCmds/InitCmd").Cast<XmlElement>()
                 .Select(n => n["Index"].InnerText + "/" + n["SubIndex"].InnerText + "=" + n["Data"].InnerText).ToArray();
             // The fixed and the foreign command stay first; the drive's follow in download order,
             // existing ones reused, new ones added.
             Assert.Equal(new[] { "8533/0=01000000", "24672/0=08", "8533/0=E2040000", "8534/0=90010000", "8702/0=08" }, cmds);
-            Assert.Equal("old", item.Doc.SelectNodes("//InitCmd")[3]["Comment"].InnerText);
-            Assert.Equal("Terminal 18 Digital Input (P510)", item.Doc.SelectNodes("//InitCmd")[4]["Comment"].InnerText);
+            Assert.Equal("old", item.Document.SelectNodes("//InitCmd")[3]["Comment"].InnerText);
+            Assert.Equal("Terminal 18 Digital Input (P510)", item.Document.SelectNodes("//InitCmd")[4]["Comment"].InnerText);
 
             Drive back = CreateDrive();
             back.SetParameterValue(new ParameterID(122), "500");
@@ -158,21 +158,10 @@ namespace DriveManagerCtrl.Tests
         public void ProjectWithoutInitCmdsIsLeftAlone()
         {
             Drive drive = CreateDrive();
-            var item = new TreeItem("<TreeItem><EtherCAT><Slave/></EtherCAT></TreeItem>");
+            var item = new XmlTreeItem("<TreeItem><EtherCAT><Slave/></EtherCAT></TreeItem>");
             Assert.False(StartUpListManager.ApplyParameterValuesToTwinCatProject(item, drive));
             Assert.False(StartUpListManager.ApplyParameterValuesFromTwinCatProjectToPlugin(item, drive));
             Assert.False(StartUpListManager.ApplyParameterValuesToTwinCatProject(null, drive));
-        }
-
-        /// <summary>The host's tree item of an EtherCAT slave, over its XML.</summary>
-        private sealed class TreeItem : ITcSmTreeItem
-        {
-            public readonly XmlDocument Doc = new XmlDocument();
-            public TreeItem(string xml) { Doc.LoadXml(xml); }
-            public ITcSmTreeItem Parent => null;
-            public string ProduceXml(bool bRecursive = true) => Doc.OuterXml;
-            public void ConsumeXml(string bstrXML) => Doc.LoadXml(bstrXML);
-            public IEnumerator GetEnumerator() => Enumerable.Empty<object>().GetEnumerator();
         }
     }
 }

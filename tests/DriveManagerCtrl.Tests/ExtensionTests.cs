@@ -20,29 +20,6 @@ namespace DriveManagerCtrl.Tests
     [Collection("InstalledData")]
     public class ExtensionTests
     {
-        private const string InitCmds = "/TreeItem/EtherCAT/Slave/Mailbox/CoE/InitCmds/InitCmd";
-
-        private sealed class XmlTreeItem : ITcSmTreeItem
-        {
-            public readonly XmlDocument Document = new XmlDocument();
-
-            public XmlTreeItem(string sample)
-            {
-                Document.Load(Path.Combine(InstalledData.RepoRoot, "stubs", "TwinCatHost", sample));
-            }
-
-            public ITcSmTreeItem Parent => null;
-
-            public string ProduceXml(bool bRecursive = true) => Document.OuterXml;
-
-            public void ConsumeXml(string bstrXML) => Document.LoadXml(bstrXML);
-
-            public IEnumerator GetEnumerator() => new object[0].GetEnumerator();
-
-            public string Data(int index) =>
-                Document.SelectSingleNode(InitCmds + "[Index='" + index + "']/Data")?.InnerText;
-        }
-
         private static object CreateByGuid(string guid)
         {
             Type type = typeof(Guids).Assembly.GetTypes().Single(t => t.IsClass &&
@@ -235,7 +212,7 @@ namespace DriveManagerCtrl.Tests
                 Assert.Equal("C2010000", treeItem.Data(8192 + 342));
                 Assert.Equal("00", treeItem.Data(7186));
 
-                treeItem.Document.SelectSingleNode(InitCmds + "[Index='8534']/Data").InnerText = "58020000";
+                treeItem.Document.SelectSingleNode(XmlTreeItem.InitCmds + "[Index='8534']/Data").InnerText = "58020000";
                 page.UpdateData(false);
                 Assert.Equal("6.00", page.StartUpDrive.GetParameter(new ParameterID(342)).Value);
                 Assert.Equal("6.00", Row(page, "342").Cells[2].Value);

@@ -1,6 +1,9 @@
 using System;
+using System.Collections;
 using System.IO;
+using System.Xml;
 using Microsoft.Win32;
+using TCatSysManagerLib;
 
 // The tests share the registry settings and the helper-process environment variables.
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -47,5 +50,35 @@ namespace DriveManagerCtrl.Tests
             Registry.LocalMachine.DeleteSubKeyTree(P600Key, false);
             Registry.LocalMachine.DeleteSubKeyTree(SharedSourceKey, false);
         }
+    }
+
+    /// <summary>
+    /// A slave's tree item over its XML, as the host hands it in: an XML text, or a sample file of
+    /// stubs/TwinCatHost.
+    /// </summary>
+    internal sealed class XmlTreeItem : ITcSmTreeItem
+    {
+        public const string InitCmds = "/TreeItem/EtherCAT/Slave/Mailbox/CoE/InitCmds/InitCmd";
+
+        public readonly XmlDocument Document = new XmlDocument();
+
+        public XmlTreeItem(string xmlOrSample)
+        {
+            if (xmlOrSample.StartsWith("<"))
+                Document.LoadXml(xmlOrSample);
+            else
+                Document.Load(Path.Combine(InstalledData.RepoRoot, "stubs", "TwinCatHost", xmlOrSample));
+        }
+
+        public ITcSmTreeItem Parent => null;
+
+        public string ProduceXml(bool bRecursive = true) => Document.OuterXml;
+
+        public void ConsumeXml(string bstrXML) => Document.LoadXml(bstrXML);
+
+        public IEnumerator GetEnumerator() => new object[0].GetEnumerator();
+
+        public string Data(int index) =>
+            Document.SelectSingleNode(InitCmds + "[Index='" + index + "']/Data")?.InnerText;
     }
 }
