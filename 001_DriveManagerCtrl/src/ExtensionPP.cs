@@ -170,8 +170,7 @@ namespace DriveManagerCtrl
                 return false;
             }
 
-            _bothDrives?.GetOnlineDrive().Dispose();
-            _bothDrives?.GetStartupListDrive().Dispose();
+            DisposeDrives();
             _bothDrives = bothDrives;
             StartUpListManager.ApplyParameterValuesFromTwinCatProjectToPlugin(_treeItem, StartUpDrive);
 
@@ -395,11 +394,16 @@ namespace DriveManagerCtrl
         {
             if (disposing)
             {
-                _bothDrives?.GetOnlineDrive().Dispose();
-                _bothDrives?.GetStartupListDrive().Dispose();
+                DisposeDrives();
                 _bothDrives = null;
             }
             base.Dispose(disposing);
+        }
+
+        private void DisposeDrives()
+        {
+            _bothDrives?.GetOnlineDrive().Dispose();
+            _bothDrives?.GetStartupListDrive().Dispose();
         }
 
         private void InitializeControls()

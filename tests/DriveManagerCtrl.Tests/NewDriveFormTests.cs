@@ -18,21 +18,17 @@ namespace DriveManagerCtrl.Tests
     {
         private readonly InstalledData _installedData = new InstalledData();
         private readonly string _configHome = Path.Combine(Path.GetTempPath(), "NewDriveFormTests." + Guid.NewGuid().ToString("N"));
-        private readonly string _oldConfigHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
-        private readonly string _oldHelperExe = Environment.GetEnvironmentVariable("DRIVEMGR_HELPER_EXE");
+        private readonly Env _configHomeEnv;
 
         public NewDriveFormTests()
         {
             // RecentlyCreatedDriveManager writes under ApplicationData, which is XDG_CONFIG_HOME on Mono.
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _configHome);
-            // The runner shadow-copies the plug-in, so the helper beside it is named explicitly.
-            Environment.SetEnvironmentVariable("DRIVEMGR_HELPER_EXE", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DriveMgrHelper.exe"));
+            _configHomeEnv = new Env("XDG_CONFIG_HOME", _configHome);
         }
 
         public void Dispose()
         {
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _oldConfigHome);
-            Environment.SetEnvironmentVariable("DRIVEMGR_HELPER_EXE", _oldHelperExe);
+            _configHomeEnv.Dispose();
             if (Directory.Exists(_configHome))
                 Directory.Delete(_configHome, true);
             _installedData.Dispose();

@@ -287,24 +287,5 @@ namespace DriveManagerCtrl.Tests
             }
             return count;
         }
-
-        /// <summary>Sets an environment variable (the helper process inherits it) and restores it on Dispose.</summary>
-        private sealed class Env : IDisposable
-        {
-            private readonly string _name;
-            private readonly string _old;
-
-            public Env(string name, string value)
-            {
-                _name = name;
-                _old = Environment.GetEnvironmentVariable(name);
-                Environment.SetEnvironmentVariable(name, value);
-            }
-
-            public void Dispose()
-            {
-                Environment.SetEnvironmentVariable(_name, _old);
-            }
-        }
     }
 }

@@ -81,4 +81,23 @@ namespace DriveManagerCtrl.Tests
         public string Data(int index) =>
             Document.SelectSingleNode(InitCmds + "[Index='" + index + "']/Data")?.InnerText;
     }
+
+    /// <summary>Sets an environment variable (the helper process inherits it) and restores it on Dispose.</summary>
+    internal sealed class Env : IDisposable
+    {
+        private readonly string _name;
+        private readonly string _old;
+
+        public Env(string name, string value)
+        {
+            _name = name;
+            _old = Environment.GetEnvironmentVariable(name);
+            Environment.SetEnvironmentVariable(name, value);
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable(_name, _old);
+        }
+    }
 }
