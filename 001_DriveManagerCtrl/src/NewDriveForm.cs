@@ -232,10 +232,10 @@ namespace DriveManagerCtrl
 
         private void FillOptionC1ComboBox()
         {
-            _options.Sort((x, y) => y.OptionC1.CompareTo(x.OptionC1));
+            _options.Sort((x, y) => string.Compare(y.OptionC1, x.OptionC1));
             foreach (var option in _options)
             {
-                if ((option.OptionA != null) && (!optionC1comboBox.Items.Contains(option.OptionC1)))
+                if ((option.OptionA != null) && (option.OptionC1 != null) && (!optionC1comboBox.Items.Contains(option.OptionC1)))
                 {
                     optionC1comboBox.Items.Add(option.OptionC1);
                 }
@@ -244,10 +244,10 @@ namespace DriveManagerCtrl
 
         private void FillOptionC0ComboBox()
         {
-            _options.Sort((x, y) => y.OptionC0.CompareTo(x.OptionC0));
+            _options.Sort((x, y) => string.Compare(y.OptionC0, x.OptionC0));
             foreach (var option in _options)
             {
-                if ((option.OptionA != null) && (!optionC0comboBox.Items.Contains(option.OptionC0)))
+                if ((option.OptionA != null) && (option.OptionC0 != null) && (!optionC0comboBox.Items.Contains(option.OptionC0)))
                 {
                     optionC0comboBox.Items.Add(option.OptionC0);
                 }
@@ -259,7 +259,7 @@ namespace DriveManagerCtrl
             // Each Fill method re-sorts the shared _options list in descending order of its own
             // field, so that box lists its values in descending order. Items.Contains keeps each
             // value once.
-            _options.Sort((x, y) => y.OptionB.CompareTo(x.OptionB));
+            _options.Sort((x, y) => string.Compare(y.OptionB, x.OptionB));
             foreach (var option in _options)
             {
                 if (option.OptionA != null)
@@ -268,7 +268,7 @@ namespace DriveManagerCtrl
                     // It stays empty when _options is empty.
                     optionAtextBox.Text = option.OptionA;
                     optionAtextBox.ReadOnly = true;
-                    if (!optionBcomboBox.Items.Contains(option.OptionB))
+                    if (option.OptionB != null && !optionBcomboBox.Items.Contains(option.OptionB))
                     {
                         optionBcomboBox.Items.Add(option.OptionB);
                     }
@@ -323,7 +323,7 @@ namespace DriveManagerCtrl
                 OptionList options = new OptionList {OptionA = null, OptionB = null, OptionC0 = null, OptionC1 = null};
                 for (int j = 0; j < strings.Length; j++)
                 {
-                    // A field equal to "NONE" leaves its property null.
+                    // A field equal to "NONE" leaves its property null, and the option lists skip it.
                     if (strings[j] != "NONE")
                     {
                         // OptionA is kept only when its text contains "EtherCAT" (a case-sensitive

@@ -175,16 +175,25 @@ namespace DriveManagerCtrl
                     kv.Value.AttachSession(newSession, (ushort)kv.Key);
 
                 // Snapshot the queue under its own lock. Copy inside the lock so concurrent
-                // RecordLocalWrite calls can't clear it while we're iterating.
-                lock (_localWritesLock)
+                // RecordLocalWrite calls can't clear it while we're iterating. Writes queued
+                // during a replay are replayed by the next pass.
+                while (true)
                 {
-                    // Cleared even if the replay below fails. Queued writes are then dropped, not
-                    // retried.
-                    queued = _localWrites.Count > 0 ? new List<(IParameterID, int)>(_localWrites) : null;
-                    _localWrites.Clear();
-                }
-                if (queued != null)
-                {
+                    lock (_localWritesLock)
+                    {
+                        // Cleared even if the replay below fails. Queued writes are then dropped, not
+                        // retried.
+                        queued = _localWrites.Count > 0 ? new List<(IParameterID, int)>(_localWrites) : null;
+                        _localWrites.Clear();
+                        // Published only once nothing is left to replay, and under the queue's
+                        // lock, so other threads never see a session whose queued writes are still
+                        // unsent, and no write is queued after the last pass.
+                        if (queued == null)
+                        {
+                            _session = newSession;
+                            return _session;
+                        }
+                    }
                     try
                     {
                         // SetValues (one batch over the IPC wire) instead of one SetValue
@@ -197,17 +206,21 @@ namespace DriveManagerCtrl
                         Log.Warn("[P400Drive] replay of local writes failed: " + ex.Message);
                     }
                 }
-                // Published only after the replay, so other threads never see a session whose
-                // queued writes are still unsent.
-                _session = newSession;
-                return _session;
             }
         }
 
-        /// <summary>Record an optimistic write (pre-session) to be replayed when the session opens.</summary>
-        internal void RecordLocalWrite(IParameterID id, int raw)
+        /// <summary>
+        /// Record an optimistic write (pre-session) to be replayed when the session opens. False
+        /// when the session was published meanwhile: the write then has to go through it.
+        /// </summary>
+        internal bool RecordLocalWrite(IParameterID id, int raw)
         {
-            lock (_localWritesLock) _localWrites.Add((id, raw));
+            lock (_localWritesLock)
+            {
+                if (_session != null) return false;
+                _localWrites.Add((id, raw));
+                return true;
+            }
         }
 
         /// <summary>
@@ -314,7 +327,7 @@ namespace DriveManagerCtrl
                 int rv;
                 dyn.SetCurrentValue(setup: 1, index: paramID.Index, value: rawValue, retVal: out rv);
             }
-            RecordLocalWrite(paramID, rawValue);
+            if (!RecordLocalWrite(paramID, rawValue)) return HandlePolledWrite(paramID, rawValue);
             return true;
         }
 

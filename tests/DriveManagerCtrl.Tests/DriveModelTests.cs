@@ -6,6 +6,7 @@ using System.Threading;
 using System.Xml;
 using DriveManagerCtrl.Interfaces;
 using DriveManagerCtrl.Source;
+using DriveManagerCtrl.Source.P600Xml;
 using TCatSysManagerLib;
 using Xunit;
 
@@ -63,6 +64,29 @@ namespace DriveManagerCtrl.Tests
             // An array index keeps its own value.
             drive.SetParameterValue(new ParameterID(156, 1), "231");
             Assert.Equal(new[] { "100", "231", "400" }, ((Drive)drive).GetParameterIDs(156).Select(id => drive.GetParameter(id).Value));
+        }
+
+        /// <summary>A parameter of a type the sample data has none of, made as P600Drive makes its own.</summary>
+        private static IParameter Made(Drive drive, P600ParameterRecord record) =>
+            ParameterFactory.CreateP600XmlParameters(drive, record, DriveType.Startup).Values.Single();
+
+        [Fact]
+        public void PolledAndStartUpListValuesAreShownFromWhatWasKept()
+        {
+            Drive drive = CreateDrive();
+
+            IParameter withDate = Made(drive, new P600ParameterRecord { ParamNumber = 901, ParamType = (int)DataType.TIME_DIFFERENCE_WITH_DATE_INDICATION });
+            Assert.True(withDate.ParamValue.SetPolledValue((1000 << 16) | 3));
+            Assert.Equal("00003 d 00:00:01:000", withDate.Value);
+
+            IParameter readOnlyNorm = Made(drive, new P600ParameterRecord { ParamNumber = 902, ParamType = (int)DataType.NORM_VALUE_N2, ReadOnly = true, ConversionFactor = 0.1, DisplayResolution = 2 });
+            Assert.True(readOnlyNorm.ParamValue.SetPolledValue(50));
+            Assert.Equal("5.00", readOnlyNorm.Value);
+
+            IParameter signedByte = Made(drive, new P600ParameterRecord { ParamNumber = 903, ParamType = (int)DataType.INTEGER8 });
+            Assert.True(signedByte.ParamValue.SetStartUpListValue("FF"));
+            Assert.Equal("-1", signedByte.Value);
+            Assert.Equal("FF", signedByte.ParamValue.Data);
         }
 
         [Fact]

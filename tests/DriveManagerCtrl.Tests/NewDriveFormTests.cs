@@ -58,6 +58,9 @@ namespace DriveManagerCtrl.Tests
                 form.Show();
                 Assert.Equal(new[] { "1.5 kW", "2.2 kW", "4.0 kW" }, Items(form, "powerSizeComboBox"));
                 Assert.Equal(new[] { "1.10", "1.20" }, Items(form, "softwareVersionComboBox"));
+                // 1.10 has a line whose options B, C0 and C1 are NONE or missing: they are not listed.
+                Assert.Equal(new[] { DriveDescriptor.NoOption, "General Purpose I/O", "Encoder Input" }, Items(form, "optionBcomboBox"));
+                Assert.Equal(new[] { DriveDescriptor.NoOption, "Motion Control" }, Items(form, "optionC0comboBox"));
 
                 Get<ComboBox>(form, "powerSizeComboBox").Text = "2.2 kW";
                 Get<ComboBox>(form, "softwareVersionComboBox").Text = "1.20";

@@ -97,6 +97,33 @@ namespace DriveManagerCtrl.Tests
         }
 
         [Fact]
+        public void PolledWriteQueuedDuringTheReplay_IsReplayedBeforeTheSessionIsPublished()
+        {
+            P400Drive drive = Create();
+            try
+            {
+                Assert.True(Param(drive, 341).ParamValue.SetPolledValue(500));
+                var queue = (ICollection)typeof(P400Drive).GetField("_localWrites", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(drive);
+                var opening = new Thread(() => drive.EnsureSession());
+                using (new Env("DRIVEMGR_STUB_DELAY_MS", "500"))
+                {
+                    opening.Start();
+                    // The replay has taken the queue and waits for the helper's late answer.
+                    Assert.True(SpinWait.SpinUntil(() => queue.Count == 0, 20000));
+                }
+                Assert.True(Param(drive, 413).ParamValue.SetPolledValue(1000));
+                opening.Join();
+
+                // The helper's answer to the 413 write.
+                Assert.Equal("1000", Param(drive, 412).ParamValue.MaxValue);
+            }
+            finally
+            {
+                drive.Dispose();
+            }
+        }
+
+        [Fact]
         public void WriteValue_ReportsRefusedValuesAndAppliesTheAffectedBlocks()
         {
             P400Drive drive = Create();

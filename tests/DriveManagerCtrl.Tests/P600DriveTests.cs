@@ -84,7 +84,7 @@ namespace DriveManagerCtrl.Tests
                 Assert.Equal(new[] { "1.5" }, P600DriveManager.GetPowerSizes(Series, "01.00"));
                 Assert.Equal(new[] { "3x380-480V", "1x200-240V" }, P600DriveManager.GetDisplayVoltagePhaseTexts(Series, "01.20", "1.5"));
                 string info = P600DriveManager.GetDriveInfoString(Series, "01.20", "3.0", "3x380-480V");
-                Assert.Equal("D=PX60AB;R=01.20;W=3.0kW;V=380-480V;P=3;B=PX60AB;DV=3x380-480V", info);
+                Assert.Equal("D=PX60AB1A;R=01.20;W=3.0kW;V=380-480V;P=3;B=PX60AB;DV=3x380-480V", info);
                 Assert.Equal("PX60AB_Params.xml", P600DriveManager.GetParameterDescriptionFileName(info));
             }
         }
@@ -111,7 +111,7 @@ namespace DriveManagerCtrl.Tests
                 Assert.Empty(P600DriveManager.GetPowerSizes(Series, "09.90"));
                 Assert.Empty(P600DriveManager.GetOptions(Series, "09.90", 2));
                 Assert.Equal(string.Empty, P600DriveManager.GetDriveInfoString(Series, "09.90", "1.5", "3x380-480V"));
-                Assert.Null(P600DriveManager.GetParameterDescriptionFileName("D=PX60AB;R=09.90;W=1.5kW;V=380-480V;P=3"));
+                Assert.Null(P600DriveManager.GetParameterDescriptionFileName("B=PX60AB;R=09.90;W=1.5kW;V=380-480V;P=3"));
             }
         }
 

@@ -197,13 +197,13 @@ namespace DriveManagerCtrl.Forms
             // duplicates skipped.
             _options.Sort(delegate (OptionList x, OptionList y)
             {
-                return y.OptionC1.CompareTo(x.OptionC1);
+                return string.Compare(y.OptionC1, x.OptionC1);
             });
 
             
             foreach (OptionList entry in _options)
             {
-                if (entry.OptionA != null && !optionC1comboBox.Items.Contains(entry.OptionC1))
+                if (entry.OptionA != null && entry.OptionC1 != null && !optionC1comboBox.Items.Contains(entry.OptionC1))
                 {
                     optionC1comboBox.Items.Add(entry.OptionC1);
                 }
@@ -214,12 +214,12 @@ namespace DriveManagerCtrl.Forms
         {
             _options.Sort(delegate (OptionList x, OptionList y)
             {
-                return y.OptionC0.CompareTo(x.OptionC0);
+                return string.Compare(y.OptionC0, x.OptionC0);
             });
 
             foreach (OptionList entry in _options)
             {
-                if (entry.OptionA != null && !optionC0comboBox.Items.Contains(entry.OptionC0))
+                if (entry.OptionA != null && entry.OptionC0 != null && !optionC0comboBox.Items.Contains(entry.OptionC0))
                 {
                     optionC0comboBox.Items.Add(entry.OptionC0);
                 }
@@ -228,7 +228,7 @@ namespace DriveManagerCtrl.Forms
 
         private void FillOptionBComboBox()
         {
-            _options.Sort(delegate (OptionList x, OptionList y) { return y.OptionB.CompareTo(x.OptionB); }); 
+            _options.Sort(delegate (OptionList x, OptionList y) { return string.Compare(y.OptionB, x.OptionB); }); 
 
             foreach (OptionList entry in _options)
             {
@@ -239,7 +239,7 @@ namespace DriveManagerCtrl.Forms
                     optionAtextBox.Text = entry.OptionA;
                     optionAtextBox.ReadOnly = true;
 
-                    if (!optionBcomboBox.Items.Contains(entry.OptionB))
+                    if (entry.OptionB != null && !optionBcomboBox.Items.Contains(entry.OptionB))
                     {
                         optionBcomboBox.Items.Add(entry.OptionB);
                     }
@@ -303,7 +303,7 @@ namespace DriveManagerCtrl.Forms
 
                 for (int i = 0; i < optionList.Length; i++)
                 {
-                    // A "NONE" field leaves its property null.
+                    // A "NONE" field leaves its property null, and the option lists skip it.
                     if (optionList[i] != "NONE")
                     {
                         // Option A is stored only if it contains "EtherCAT". The whole entry is

@@ -259,8 +259,8 @@ namespace DriveManagerCtrl.Forms
         /// </summary>
         void ResetButton_Click(object sender, EventArgs e)
         {
-            powerSizeComboBox.SelectedIndex = 0;
             softwareVersionComboBox.SelectedIndex = 0;
+            powerSizeComboBox.SelectedIndex = 0;
             voltageComboBox.SelectedIndex = 0;
             optionBcomboBox.SelectedIndex = 0;
             optionC0comboBox.SelectedIndex = 0;

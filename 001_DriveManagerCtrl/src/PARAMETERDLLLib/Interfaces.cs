@@ -35,14 +35,47 @@ namespace PARAMETERDLLLib {
     }
 
     /// <summary>
-    /// A ComImport interface that derives from another does not repeat the base members in its own
-    /// vtable. So this indexer is declared in the first slot after IUnknown, and the base
-    /// properties must be reached through IStaticParameterProperties.
+    /// A ComImport interface that derives from another does not inherit the base members' vtable
+    /// slots, so they are declared again here (with new), in the base's order, ahead of the
+    /// indexer, which then takes the slot after them as in the native vtable.
     /// </summary>
     [ComImport()]
     [Guid("73ECB0D3-417E-49D8-ADEE-856607722E3B")]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IStaticParameterProperties2 : IStaticParameterProperties {
+        [DispId(1610678272)]
+        new int Number { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get;}
+
+        [DispId(1610678274)]
+        new int DefaultValue { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get;}
+
+        [DispId(1610678276)]
+        new int DataType { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get;}
+
+        [DispId(1610678277)]
+        new int DisplayFormat { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get;}
+
+        [DispId(1610678280)]
+        new int IsArray { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get;}
+
+        [DispId(1610678281)]
+        new int ArrayLength { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get;}
+
+        [DispId(1610678285)]
+        new int IsStdBusReadOnly { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get;}
+
+        [DispId(1610678291)]
+        new int IsShownInPcList { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get;}
+
+        [DispId(1610678292)]
+        new int DisplayResolution { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get;}
+
+        [DispId(1610678293)]
+        new int IsEnumerated { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get;}
+
+        [DispId(1610678294)]
+        new float ConversionFactor { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get;}
+
         [IndexerName("Property")]
         [DispId(1610743808)]
         object this[[In] [MarshalAs(UnmanagedType.BStr)] string propertyName] {

@@ -488,7 +488,7 @@ namespace DriveManagerCtrl.Source
                             case (int)DataType.TIMEOFDAY:
                                 return GetTimeOfDay(Convert.ToInt64(_readOnlyParameterValue));
                             case (int)DataType.NORM_VALUE_N2:                                
-                                return _valueAsString;
+                                return GetNormN2ParamValue(_readOnlyParameterValue);
                             case (int)DataType.BIT_SEQUENCE:
                                 return GetValueByDisplayFormat(_readOnlyParameterValue);                               
                             case (int)DataType.TIMEOFDAY_WITHOUT_DATE:
@@ -571,7 +571,7 @@ namespace DriveManagerCtrl.Source
                                 return this.GetValueByDisplayFormat(this.GetNumericDllValue());
 
                             case (int)DataType.TIME_DIFFERENCE_WITH_DATE_INDICATION:
-                                return GetTimeDiffWithDate(0);
+                                return GetTimeDiffWithDate(GetNumericDllValue());
 
                             case (int)DataType.TIME_DIFFERENCE_WITHOUT_DATE_INDICATION:
                                 return GetTimeDiffWithoutDate(GetNumericDllValue());
@@ -867,9 +867,9 @@ namespace DriveManagerCtrl.Source
                         return true;
 
                     // A single byte has no order to undo, so INTEGER8 and UNSIGNED8 skip the
-                    // reversal. "FF" stays 255 here and is not sign-extended.
+                    // reversal. INTEGER8 is sign-extended: "FF" gives -1, as Data writes it.
                     case (int)DataType.INTEGER8:
-                        int intVal = Convert.ToInt32(value, 16);
+                        int intVal = Convert.ToSByte(value, 16);
                         return _paramDLLValuesStorage.setCurrentValue(this.Parameter.ParameterID.Index, intVal);                        
 
                     case (int)DataType.INTEGER16:
@@ -921,8 +921,8 @@ namespace DriveManagerCtrl.Source
             /// "hex" suffix, and whitespace before the suffix is ignored, so "00 FF hex" gives 255
             /// and "FFFFFFFF hex" gives -1. Text that fails the hex parse falls through to the
             /// later branches. Decimal text is scaled by 10^DisplayResolution: "12.5" with
-            /// resolution 1 gives 125. Convert.ToInt32 rounds half to even. Any overflow, even a
-            /// negative one, clamps to int.MaxValue. Text that is not a number throws
+            /// resolution 1 gives 125. Convert.ToInt32 rounds half to even. An overflow clamps to
+            /// int.MinValue or int.MaxValue by its sign. Text that is not a number throws
             /// FormatException from double.Parse.
             /// </summary>
             public int GetRawIntValue(string value)
@@ -955,7 +955,7 @@ namespace DriveManagerCtrl.Source
                 }
                 catch (OverflowException)
                 {
-                    return int.MaxValue;
+                    return newValue < 0 ? int.MinValue : int.MaxValue;
                 }
             }
 

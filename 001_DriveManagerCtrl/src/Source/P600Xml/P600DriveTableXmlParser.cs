@@ -153,12 +153,12 @@ namespace DriveManagerCtrl.Source.P600Xml
                     }
                 }
 
-                // A record without DriveType, SWVersion, Voltage or Power leaves that key null,
+                // A record without DriveSeries, SWVersion, Voltage or Power leaves that key null,
                 // and the lookup throws ArgumentNullException.
-                if (!_driveTable.DriveIndexRecords.TryGetValue(record.DriveType, out Dictionary<string, P600SWVersionWithOptions> swVersionDictionary))
+                if (!_driveTable.DriveIndexRecords.TryGetValue(record.DriveSeries, out Dictionary<string, P600SWVersionWithOptions> swVersionDictionary))
                 {
                     swVersionDictionary = new Dictionary<string, P600SWVersionWithOptions>(StringComparer.Ordinal);
-                    _driveTable.DriveIndexRecords[record.DriveType] = swVersionDictionary;
+                    _driveTable.DriveIndexRecords[record.DriveSeries] = swVersionDictionary;
                 }
 
                 if (!swVersionDictionary.TryGetValue(record.SWVersion, out P600SWVersionWithOptions swVersionWithOptions))
@@ -182,7 +182,7 @@ namespace DriveManagerCtrl.Source.P600Xml
                     voltageDictionary[record.Power] = powerDictionary;
                 }
 
-                // The table is nested by type, then version, voltage, power and phase; a duplicate
+                // The table is nested by series, then version, voltage, power and phase; a duplicate
                 // key overwrites the earlier record.
                 powerDictionary[record.Phase] = record;
                 // Reassigned because a version first created by an earlier file would otherwise

@@ -244,7 +244,9 @@ namespace DriveManagerCtrl.Source.P600Xml
                     switch (subtree.LocalName)
                     {
                         case "LanguageName":
-                            matched = string.Equals(subtree.ReadElementContentAsString(), _language, StringComparison.Ordinal);
+                            // ReadString stops on the end tag, so the loop's Read reaches the
+                            // table that follows directly.
+                            matched = string.Equals(subtree.ReadString(), _language, StringComparison.Ordinal);
                             break;
 
                         case "ParameterNameTable":

@@ -62,15 +62,14 @@ namespace DriveManagerCtrl.Source.P600Xml
         public static P600DriveIndexRecord? FindDriveIndexRecord(P600DriveTable driveTable, string driveInfoString)
         {
             Dictionary<string, string> info = ParseDriveInfo(driveInfoString);
-            info.TryGetValue(DriveInfoTokens.DriveType, out string? driveType);
+            info.TryGetValue(DriveInfoTokens.BaseDrive, out string? driveSeries);
             info.TryGetValue(DriveInfoTokens.SwVersion, out string? swVersion);
             info.TryGetValue(DriveInfoTokens.Voltage, out string? voltage);
             info.TryGetValue(DriveInfoTokens.Power, out string? power);
             info.TryGetValue(DriveInfoTokens.Phase, out string? phase);
 
-            // The D token (DriveType) is used as the series key here, whereas ToDriveInfoString
-            // writes DriveSeries under B.
-            P600SWVersionWithOptions? swRecord = FindSWVersionWithOptions(driveTable, driveType ?? string.Empty, swVersion ?? string.Empty);
+            // The table is keyed by series, which ToDriveInfoString writes under B.
+            P600SWVersionWithOptions? swRecord = FindSWVersionWithOptions(driveTable, driveSeries ?? string.Empty, swVersion ?? string.Empty);
             if (swRecord == null)
                 return null;
 

@@ -42,9 +42,9 @@ namespace DriveManagerCtrl.Source.Snapshot
                 int n = 0;
                 // Only the first 50 mismatches and 20 errors are listed; the counts above still
                 // report the full totals.
-                foreach (string m in Mismatches) { sb.AppendLine("    [MISMATCH] " + m); if (++n >= 50) { sb.AppendLine("    … (more suppressed)"); break; } }
+                foreach (string m in Mismatches) { sb.AppendLine("    [MISMATCH] " + m); if (++n >= 50 && Mismatches.Count > n) { sb.AppendLine("    … (more suppressed)"); break; } }
                 n = 0;
-                foreach (string e in Errors) { sb.AppendLine("    [ERROR] " + e); if (++n >= 20) { sb.AppendLine("    … (more suppressed)"); break; } }
+                foreach (string e in Errors) { sb.AppendLine("    [ERROR] " + e); if (++n >= 20 && Errors.Count > n) { sb.AppendLine("    … (more suppressed)"); break; } }
                 sb.AppendLine(Passed ? "  RESULT: PASS" : "  RESULT: FAIL");
                 return sb.ToString();
             }
