@@ -50,9 +50,9 @@ namespace DriveManagerCtrl
             }
         }
 
-        public static string GetValidOtionCombinations(string baseDrive, string databaseVersion)
+        public static string GetValidOptionCombinations(string baseDrive, string databaseVersion)
         {
-            return P400Drive.GetValidOtionCombinations(baseDrive, databaseVersion);
+            return P400Drive.GetValidOptionCombinations(baseDrive, databaseVersion);
         }
 
         public IParameter GetParameter(IParameterID paramID)
@@ -83,7 +83,7 @@ namespace DriveManagerCtrl
             }
         }
 
-        public void ResetAllChangableParameters()
+        public void ResetAllChangeableParameters()
         {
             foreach (IParameter parameter in Parameters.Values)
             {

@@ -56,7 +56,7 @@ namespace DriveManagerCtrl
 
         void ResetToDefault(Interfaces.IParameterID paramID);
 
-        void ResetAllChangableParameters();
+        void ResetAllChangeableParameters();
 
         List<Interfaces.IParameter> GetStartUpListParametersInDownloadOrder();
 

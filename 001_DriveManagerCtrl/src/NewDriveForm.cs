@@ -207,12 +207,12 @@ namespace DriveManagerCtrl
             {
                 if (driveRecord.AocVersion == softwareVersionComboBox.Text)
                 {
-                    _databaseVersion = driveRecord.DatabaseVerison;
+                    _databaseVersion = driveRecord.DatabaseVersion;
                     _baseDrive = driveRecord.BaseDrive;
                 }
             }
             string optionCombinations;
-            optionCombinations = Drive.GetValidOtionCombinations(_baseDrive, _databaseVersion);
+            optionCombinations = Drive.GetValidOptionCombinations(_baseDrive, _databaseVersion);
             
             ParseOptionCombinations(optionCombinations);
 

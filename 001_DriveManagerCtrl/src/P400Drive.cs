@@ -67,7 +67,7 @@ namespace DriveManagerCtrl
             }
         }
 
-        public static string GetValidOtionCombinations(string baseDrive, string databaseVersion)
+        public static string GetValidOptionCombinations(string baseDrive, string databaseVersion)
         {
             return HelperDriveService.GetValidCombinations(baseDrive, databaseVersion);
         }

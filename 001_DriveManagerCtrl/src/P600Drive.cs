@@ -23,8 +23,8 @@ namespace DriveManagerCtrl
             {
                 // Both the folder and the file name must be found, or creation returns null
                 // without parsing.
-                var driveDataPath = DriveManagerCtrl.Source.P600Xml.P600XmlUtils.GetXmlFilesPath(DriveManagerCtrl.Source.P600DriveManager.KeyCode);
-                var driveDataFileName = Source.P600DriveManager.GetParameterDescriptionFileName(driveDescriptor.DriveInfoString);
+                var driveDataPath = P600XmlUtils.GetXmlFilesPath(P600DriveManager.KeyCode);
+                var driveDataFileName = P600DriveManager.GetParameterDescriptionFileName(driveDescriptor.DriveInfoString);
 
                 if (string.IsNullOrEmpty(driveDataFileName) || string.IsNullOrEmpty(driveDataPath))
                 {
@@ -39,9 +39,9 @@ namespace DriveManagerCtrl
                 // 1 or less adds no token.
                 if (!driveInfoParams.Contains(";O1=") && !driveInfoParams.Contains(";O2="))
                 {
-                    int o1 = Source.P600DriveManager.GetOptionUid(
+                    int o1 = P600DriveManager.GetOptionUid(
                         driveDescriptor.DriveSeries, driveDescriptor.SoftwareVersion, 1, driveDescriptor.OptionA);
-                    int o2 = Source.P600DriveManager.GetOptionUid(
+                    int o2 = P600DriveManager.GetOptionUid(
                         driveDescriptor.DriveSeries, driveDescriptor.SoftwareVersion, 2, driveDescriptor.OptionB);
                     if (o1 > 1) driveInfoParams += $";O1={o1}";
                     if (o2 > 1) driveInfoParams += $";O2={o2}";
@@ -95,7 +95,7 @@ namespace DriveManagerCtrl
                 DriveGroup groupInstance = new DriveGroup() { Name = majorGroup.GroupName, GroupType = DriveGroup.Type.Group };
                 // Holds the major group id. GetMajorGroupId advances it per subgroup added, and it
                 // is reset for each major group.
-                int minorGroupId = 0;
+                int majorGroupId = 0;
 
                 foreach (var childEntry in majorGroup.SubGroups.OrderBy(kv => kv.Key))
                 {
@@ -127,15 +127,15 @@ namespace DriveManagerCtrl
                     if (subGroup.Parameters.Count > 0)
                     {
                         groupInstance.SubGroups.Add(subGroup);
-                        GetMajorGroupId(ref minorGroupId, groupInstance);
+                        GetMajorGroupId(ref majorGroupId, groupInstance);
                         subGroup.GroupId = (ushort)GetMinorGroupId(groupInstance);
-                        subGroup.GenerateGroupFullName(subGroup.Name, (ushort)minorGroupId, subGroup.GroupId);
+                        subGroup.GenerateGroupFullName(subGroup.Name, (ushort)majorGroupId, subGroup.GroupId);
                     }
                 }
 
                 if (groupInstance.SubGroups.Count > 0 && groupInstance.SubGroups.ElementAt(0).Parameters.Count > 0)
                 {
-                    groupInstance.GroupId = (ushort)minorGroupId;
+                    groupInstance.GroupId = (ushort)majorGroupId;
                     groupInstance.GenerateGroupFullName(groupInstance.Name, groupInstance.GroupId);
                     AllParametersGroup.SubGroups.Add(groupInstance);
                 }
@@ -146,7 +146,7 @@ namespace DriveManagerCtrl
 
         private void CreateXmlDownloadOrder(P600DriveData driveData)
         {
-            var params1 = GetAllParameterNumbers();
+            var remainingNumbers = GetAllParameterNumbers();
             foreach (int num in driveData.ParameterUpdateSequenceParamNumbers)
             {
                 var paramIDs = GetParameterIDs(num);
@@ -160,9 +160,9 @@ namespace DriveManagerCtrl
                     DownloadOrder.AddRange(reversed);
                 }
                 DownloadOrder.AddRange(paramIDs);
-                params1.Remove(num);
+                remainingNumbers.Remove(num);
             }
-            foreach (int num in params1)
+            foreach (int num in remainingNumbers)
             {
                 var paramIDs = GetParameterIDs(num);
                 DownloadOrder.AddRange(paramIDs);

@@ -79,15 +79,15 @@ namespace DriveManagerCtrl
         public static ParameterID FromString(string paramIdAsString)
         {
             string[] splitted = paramIdAsString.Split('.');
-            ushort num;
-            if(splitted.Length == 1 && ushort.TryParse(splitted[0], out num))
+            ushort number;
+            if(splitted.Length == 1 && ushort.TryParse(splitted[0], out number))
             {
-                return new ParameterID(num);
+                return new ParameterID(number);
             }
             ushort index;
-            if(splitted.Length == 2 && ushort.TryParse(splitted[0], out num) && ushort.TryParse(splitted[1], out index))
+            if(splitted.Length == 2 && ushort.TryParse(splitted[0], out number) && ushort.TryParse(splitted[1], out index))
             {
-                return new ParameterID(num, index);
+                return new ParameterID(number, index);
             }
             // Returns null for anything other than "number" or "number.index" with both parts
             // fitting in a ushort.

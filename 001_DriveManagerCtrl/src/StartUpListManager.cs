@@ -103,7 +103,7 @@ namespace DriveManagerCtrl
 			}
 
 			// reset values for all parameters
-			drive.ResetAllChangableParameters();
+			drive.ResetAllChangeableParameters();
 
 			string xml = treeItem.ProduceXml(true);
 			XmlDocument doc = new XmlDocument();

@@ -116,7 +116,7 @@ namespace DriveManagerCtrl.Tests
             Assert.Equal("8.00", P(drive, 342).Value);
 
             drive.AddToStartUpList(new ParameterID(510));
-            drive.ResetAllChangableParameters();
+            drive.ResetAllChangeableParameters();
             Assert.Equal("3.00", P(drive, 342).Value);
             Assert.Equal("PX drive", P(drive, 5).Value);
             Assert.Empty(drive.GetStartUpListParametersInDownloadOrder());

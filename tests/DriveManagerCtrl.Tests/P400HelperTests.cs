@@ -199,16 +199,16 @@ namespace DriveManagerCtrl.Tests
         {
             ((IDictionary)typeof(HelperDriveService).GetField("CombosCache", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
 
-            string text = Drive.GetValidOtionCombinations("PD-12NA", "4.10");
+            string text = Drive.GetValidOptionCombinations("PD-12NA", "4.10");
             Assert.Contains("A4;EtherCAT Interface;B4;Encoder Input;C0;Motion Control;RX;No Option", text.Split('\n'));
-            Assert.DoesNotContain("EtherCAT", Drive.GetValidOtionCombinations("PD-15NB", "1.00"));
+            Assert.DoesNotContain("EtherCAT", Drive.GetValidOptionCombinations("PD-15NB", "1.00"));
 
             using (new Env("DRIVEMGR_STUB_EXIT", "1"))
             {
-                Assert.Equal(text, Drive.GetValidOtionCombinations("PD-12NA", "4.10"));
-                Assert.Equal("", Drive.GetValidOtionCombinations("PD-12NA", "4.20"));
+                Assert.Equal(text, Drive.GetValidOptionCombinations("PD-12NA", "4.10"));
+                Assert.Equal("", Drive.GetValidOptionCombinations("PD-12NA", "4.20"));
             }
-            Assert.Contains("Safe Stop Input", Drive.GetValidOtionCombinations("PD-12NA", "4.20"));
+            Assert.Contains("Safe Stop Input", Drive.GetValidOptionCombinations("PD-12NA", "4.20"));
         }
 
         [Fact]

@@ -168,12 +168,12 @@ namespace DriveManagerCtrl.Forms
             {
                 if (entry.AocVersion == this.softwareVersionComboBox.Text)
                 {
-                    _databaseVersion = entry.DatabaseVerison;
+                    _databaseVersion = entry.DatabaseVersion;
                     _baseDrive = entry.BaseDrive;
                 }
             }
 
-            string optionCombinations = Drive.GetValidOtionCombinations(_baseDrive, _databaseVersion);
+            string optionCombinations = Drive.GetValidOptionCombinations(_baseDrive, _databaseVersion);
 
             ParseOptionCombinations(optionCombinations);
 

@@ -8,18 +8,18 @@ namespace DriveManagerCtrl.Source
 	public class ByteStringProperties
 	{
 		public uint NumberOfBytes { get; private set; }
-		public char Separaror { get; private set; }
+		public char Separator { get; private set; }
 
-		private ByteStringProperties(uint numberOfBytes, char separaror) {
+		private ByteStringProperties(uint numberOfBytes, char separator) {
 			NumberOfBytes = numberOfBytes;
-			Separaror = separaror;
+			Separator = separator;
 		}
 
 		/// <summary>
 		/// True only for four components separated by '.'.
 		/// </summary>
 		public bool IsIpAddress() {
-			return NumberOfBytes == 4 && Separaror == '.';
+			return NumberOfBytes == 4 && Separator == '.';
 		}
 
 		private static uint GetNumOfComponentsValue(IStaticParameterProperties2 staticProp2) {
@@ -29,9 +29,8 @@ namespace DriveManagerCtrl.Source
 			dynamic v = staticProp2["COMPONENTCOUNT"];
 			// The component count is used only when it arrives as a ulong; any other type counts
 			// as 0.
-			if ((v is ulong)) {
-				uint n = Convert.ToUInt32(v);
-				return n;
+			if (v is ulong) {
+				return Convert.ToUInt32(v);
 			}
 			return 0;
 		}
@@ -43,7 +42,7 @@ namespace DriveManagerCtrl.Source
 			dynamic v = staticProp2["COMPONENTSEPARATOR"];
 			// The separator is a UTF-16 code unit; its two bytes are decoded back into a single
 			// char, with a space as the fallback.
-			if ((v is ushort)) {
+			if (v is ushort) {
 				byte[] bytes = BitConverter.GetBytes(v);
 				string s = Encoding.Unicode.GetString(bytes);
 				if (s.Length == 1) {
@@ -67,13 +66,13 @@ namespace DriveManagerCtrl.Source
 
 		public static ByteStringProperties Create(IStaticParameterProperties2 staticProp2) {
 
-			uint noc = GetNumOfComponentsValue(staticProp2);
-			char sep = GetSeparatorValue(staticProp2);
+			uint numberOfComponents = GetNumOfComponentsValue(staticProp2);
+			char separator = GetSeparatorValue(staticProp2);
 			// Returns null when the component count is missing or 0, even if a separator was read.
-			if (noc == 0) {
+			if (numberOfComponents == 0) {
 				return null;
 			}
-			return new ByteStringProperties(noc, sep);
+			return new ByteStringProperties(numberOfComponents, separator);
 		}
 	}
 	#endregion // public class ByteStringProperties

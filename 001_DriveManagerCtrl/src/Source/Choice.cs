@@ -38,12 +38,12 @@ namespace DriveManagerCtrl.Source
 
 		public static string GetText(string textToParse)
 		{
-			int num = textToParse.IndexOf("] ");
-			if (num < 1)
+			int i = textToParse.IndexOf("] ");
+			if (i < 1)
 			{
 				return "";
 			}
-			return textToParse.Substring(num + 2);
+			return textToParse.Substring(i + 2);
 		}
 
 		/// <summary>
@@ -57,18 +57,18 @@ namespace DriveManagerCtrl.Source
 			{
 				return null;
 			}
-			int i = Convert.ToInt32(textToParse.Substring(0, idx), 10);
-			string t = textToParse.Substring(idx + 1);
-			return new Choice(i, t);
+			int number = Convert.ToInt32(textToParse.Substring(0, idx), 10);
+			string text = textToParse.Substring(idx + 1);
+			return new Choice(number, text);
 		}
 
-		public static string GetFormattedEnumValue(ParameterID parameterID, IParameter2 parameteInterface, object rawValue) {
+		public static string GetFormattedEnumValue(ParameterID parameterID, IParameter2 parameterInterface, object rawValue) {
 
-			int s = 1;
+			int setupNumber = 1;
 
 			IEnumerator e;
 			// The enumerated list is requested with a fixed first argument of 1.
-			parameteInterface.getEnumeratedValuesList( s, parameterID.Index, out e );
+			parameterInterface.getEnumeratedValuesList( setupNumber, parameterID.Index, out e );
 
 			while( e.MoveNext() ) {
 				// CreateChoice yields null for an entry without "number:", and reading Number then

@@ -33,7 +33,7 @@ namespace DriveManagerCtrl.Source
 
             if (P400DriveDatabase.GetDriveDbRecords().TryGetValue(driveSeries, out var records))
             {
-                BaseDrive = records.FirstOrDefault(r => r.DatabaseVerison == databaseVersion)?.BaseDrive ?? string.Empty;
+                BaseDrive = records.FirstOrDefault(r => r.DatabaseVersion == databaseVersion)?.BaseDrive ?? string.Empty;
             }
             PudFileManager.TryGetPowerSizeAndVoltage(pudFile, out string powerSize, out string voltage);
             PowerSize = powerSize;

@@ -99,8 +99,8 @@ namespace DriveManagerCtrl.Source
             }
         }
 
-        internal DriveManagerCtrl.Source.P600Xml.IDynamicProps _dynProp;
-        internal DriveManagerCtrl.Source.P600Xml.IStaticProps _staticProp;
+        internal IDynamicProps _dynProp;
+        internal IStaticProps _staticProp;
         private readonly bool _isWritable;
         private readonly bool _isNotWhileRunning;
         private WeakReference _drive;
@@ -163,7 +163,7 @@ namespace DriveManagerCtrl.Source
         /// A byte string counts as handled only when its properties describe an IP address, because
         /// IP is the only byte-string display implemented.
         /// </summary>
-        public bool IsImplemeted
+        public bool IsImplemented
         {
             get
             {
@@ -304,7 +304,6 @@ namespace DriveManagerCtrl.Source
                 _dynProp.GetEnumeratedValuesList(setID, ParameterID.Index, out IEnumerator vals);
                 while (vals.MoveNext())
                 {
-                    object val = vals.Current;
                     Choice choice = Choice.CreateChoice(vals.Current.ToString());
                     _dynProp.IsValidValue(setID, ParameterID.Index, choice.Number, out int result);
                     if (result != 0)
@@ -594,8 +593,7 @@ namespace DriveManagerCtrl.Source
                     }
                     else
                     {
-                        int dataType = this.Parameter._staticProp.DataType;
-                        switch (dataType)
+                        switch (this.Parameter._staticProp.DataType)
                         {
                             case (int)DataType.VISIBLE_STRING:                            
                             case (int)DataType.BYTE_STRING:
@@ -614,8 +612,7 @@ namespace DriveManagerCtrl.Source
                                 }
                                 catch (FormatException ex)
                                 {
-                                    var log = Source.FileLogger.Log;
-                                    log.Error(ex.Message);
+                                    FileLogger.Log.Error(ex.Message);
                                 }
                                 break;
                             case (int)DataType.TIMEOFDAY_WITHOUT_DATE:
@@ -738,22 +735,22 @@ namespace DriveManagerCtrl.Source
                         case (int)DataType.INTEGER16:
                             {
                                 int intVal = (int)value;
-                                return _paramDLLValuesStorage.setCurrentValue(this.Parameter.ParameterID.Index, (int)intVal);
+                                return _paramDLLValuesStorage.setCurrentValue(this.Parameter.ParameterID.Index, intVal);
                             }
                         case (int)DataType.INTEGER32:
                             {
                                 int intVal = (int)value;
-                                return _paramDLLValuesStorage.setCurrentValue(this.Parameter.ParameterID.Index, (int)intVal);
+                                return _paramDLLValuesStorage.setCurrentValue(this.Parameter.ParameterID.Index, intVal);
                             }
                         case (int)DataType.UNSIGNED8:
                             {
                                 int intVal = (int)value;
-                                return _paramDLLValuesStorage.setCurrentValue(this.Parameter.ParameterID.Index, (int)intVal);
+                                return _paramDLLValuesStorage.setCurrentValue(this.Parameter.ParameterID.Index, intVal);
                             }
                         case (int)DataType.UNSIGNED16:
                             {
                                 int intVal = (int)value;
-                                return _paramDLLValuesStorage.setCurrentValue(this.Parameter.ParameterID.Index, (int)intVal);
+                                return _paramDLLValuesStorage.setCurrentValue(this.Parameter.ParameterID.Index, intVal);
                             }
                         case (int)DataType.UNSIGNED32:
                             {   
@@ -777,8 +774,7 @@ namespace DriveManagerCtrl.Source
                             }
                         case (int)DataType.TIMEOFDAY:
                             {
-                                long val = Convert.ToInt64(value);
-                                Value = GetTimeOfDay(val);
+                                Value = GetTimeOfDay(Convert.ToInt64(value));
                                 return true;
                             }
                         case (int)DataType.NORM_VALUE_N2:
@@ -793,7 +789,7 @@ namespace DriveManagerCtrl.Source
                         case (int)DataType.TIME_DIFFERENCE_WITH_DATE_INDICATION:
                             {
                                 int intVal = (value.GetType() == typeof(int)) ? (int)value : (int)((long)value);
-                                return _paramDLLValuesStorage.setCurrentValue(this.Parameter.ParameterID.Index, (int)intVal);
+                                return _paramDLLValuesStorage.setCurrentValue(this.Parameter.ParameterID.Index, intVal);
                             }
                         default:
                             break;
@@ -802,8 +798,7 @@ namespace DriveManagerCtrl.Source
                 }
                 catch (Exception ex)
                 {
-                    var log = Source.FileLogger.Log;
-                    log.Error("set VISIBLE_STRING: " + ex.ToString());
+                    FileLogger.Log.Error("set VISIBLE_STRING: " + ex.ToString());
                 }
 
                 return false;
@@ -859,8 +854,7 @@ namespace DriveManagerCtrl.Source
                     _languageValue = Convert.ToInt32(value, 16);
                     return true;
                 }
-                int dataType = this.Parameter._staticProp.DataType;
-                switch (dataType)
+                switch (this.Parameter._staticProp.DataType)
                 {
                     case (int)DataType.VISIBLE_STRING:
                         Value = HexStringToString(value);
@@ -999,7 +993,7 @@ namespace DriveManagerCtrl.Source
                         case (int)DataType.INTEGER16:                                                                                                          
                             return ByteArrayToString(BitConverter.GetBytes((short)GetNumericDllValue()));
                         case (int)DataType.INTEGER32:                            
-                            return ByteArrayToString(BitConverter.GetBytes((int)GetNumericDllValue()));
+                            return ByteArrayToString(BitConverter.GetBytes(GetNumericDllValue()));
                         case (int)DataType.UNSIGNED8:
                             {                                
                                 var bytes = BitConverter.GetBytes((ushort)(byte)GetNumericDllValue());
@@ -1146,9 +1140,8 @@ namespace DriveManagerCtrl.Source
             private string GetNormN2ParamValue(object value)
             {
                 var doubleValue = (int)value * this.Parameter._staticProp.ConversionFactor;
-                string str = "F" + this.Parameter._staticProp.DisplayResolution.ToString();
-                string doubleValueAsString = doubleValue.ToString(str);
-                return doubleValueAsString;
+                string format = "F" + this.Parameter._staticProp.DisplayResolution.ToString();
+                return doubleValue.ToString(format);
             }
 
             /// <summary>
@@ -1173,11 +1166,8 @@ namespace DriveManagerCtrl.Source
             /// </summary>
             private static string GetTimeDiffWithoutDate(long milliSeconds)
             {
-                TimeSpan ts;
-                string text;
-                ts = TimeSpan.FromMilliseconds(milliSeconds);
-                text = string.Format("{0:D3}:{1:D2}:{2:D2}:{3:D3}", ts.Hours + ts.Days * 24, ts.Minutes, ts.Seconds, ts.Milliseconds);
-                return text;
+                TimeSpan ts = TimeSpan.FromMilliseconds(milliSeconds);
+                return string.Format("{0:D3}:{1:D2}:{2:D2}:{3:D3}", ts.Hours + ts.Days * 24, ts.Minutes, ts.Seconds, ts.Milliseconds);
             }
 
             /// <summary>
@@ -1235,16 +1225,16 @@ namespace DriveManagerCtrl.Source
             {
                 if (value is long)
                 {
-                    long unixTime = (long)value;
+                    long milliSeconds = (long)value;
 
-                    TimeSpan ts = TimeSpan.FromMilliseconds(unixTime);
+                    TimeSpan ts = TimeSpan.FromMilliseconds(milliSeconds);
                     return ts.ToString(@"hh\:mm\:ss");
                 }
                 else if (value is int)
                 {
-                    int unixTime = (int)value;
+                    int milliSeconds = (int)value;
 
-                    TimeSpan ts = TimeSpan.FromMilliseconds(unixTime);
+                    TimeSpan ts = TimeSpan.FromMilliseconds(milliSeconds);
                     return ts.ToString(@"hh\:mm\:ss");
 
                 }
@@ -1263,15 +1253,15 @@ namespace DriveManagerCtrl.Source
             {
                 try
                 {
-                    var time = DateTime.ParseExact(value, "dd-MM-yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+                    var time = DateTime.ParseExact(value, "dd-MM-yyyy HH:mm:ss", CultureInfo.InvariantCulture);
 
-                    var c1970 = new DateTime(1984, 1, 1, 0, 0, 0);
-                    TimeSpan ctime = time - c1970;
+                    var c1984 = new DateTime(1984, 1, 1, 0, 0, 0);
+                    TimeSpan ctime = time - c1984;
                     int days = ctime.Days;
                     ctime.Subtract(TimeSpan.FromDays(days));
 
-                    long unixTime = (long)ctime.TotalMilliseconds;
-                    retValue = unixTime;
+                    long milliSeconds = (long)ctime.TotalMilliseconds;
+                    retValue = milliSeconds;
                     return true;
                 }
                 catch (Exception)
@@ -1299,9 +1289,9 @@ namespace DriveManagerCtrl.Source
             /// </summary>
             private static string ReformatIPAddress(string value)
             {
-                var dynamicPropertyValues = IPAddress.Parse(value).ToString().Split('.');
+                var octets = IPAddress.Parse(value).ToString().Split('.');
                 string ipAddress = "";
-                Array.ForEach(dynamicPropertyValues.ToArray(), address => { ipAddress += address + "."; });
+                Array.ForEach(octets, octet => { ipAddress += octet + "."; });
                 ipAddress = ipAddress.Remove(ipAddress.LastIndexOf('.'));
                 return ipAddress;
             }
@@ -1366,14 +1356,13 @@ namespace DriveManagerCtrl.Source
             /// </summary>
             private static DateTime CTimeToDate(long ctime)
             {
-                DateTime time = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddSeconds(ctime).ToLocalTime();
-                return time;
+                return new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddSeconds(ctime).ToLocalTime();
             }
 
             /// <summary>
             /// Raw value to display text, chosen by display format. Binary is zero-padded to the
             /// bit width of the maximum: max 255 means 8 digits, so 5 shows "00000101bin". Hex uses
-            /// 2 digits when the max is 255, 4 when it is 65535, and 8 otherwise. Assigned lists
+            /// 2 digits when the max is 255, 4 when it is 65535, and 8 otherwise. DISPLAY_FORMAT_SET lists
             /// the set bit positions: 5 shows "{0,2}". Any other format falls back to the scaled
             /// decimal. The raw value must be a boxed int or the casts throw.
             /// </summary>
@@ -1381,8 +1370,8 @@ namespace DriveManagerCtrl.Source
             {
                 if (this.Parameter._staticProp.DisplayFormat == (int)ParameterDisplayFormat.DISPLAY_FORMAT_BINARY)
                 {
-                    int digits = Convert.ToString(this.MaxValueAsInt, 2).ToString().Length;
-                    return "" + Convert.ToString((int)rawValue, 2).PadLeft(digits, '0') + "bin";
+                    int digits = Convert.ToString(this.MaxValueAsInt, 2).Length;
+                    return Convert.ToString((int)rawValue, 2).PadLeft(digits, '0') + "bin";
                 }
                 else if (this.Parameter._staticProp.DisplayFormat == (int)ParameterDisplayFormat.DISPLAY_FORMAT_HEX)
                 {

@@ -47,17 +47,17 @@ namespace DriveManagerCtrl.Source
     /// </summary>
     internal class DriveRecord : IComparable<DriveRecord>
     {
-        public DriveRecord(string aocVersion, string databaseVerison, string baseDrive)
+        public DriveRecord(string aocVersion, string databaseVersion, string baseDrive)
         {
             AocVersion = aocVersion;
-            DatabaseVerison = databaseVerison;
+            DatabaseVersion = databaseVersion;
             BaseDrive = baseDrive;
         }
 
         /// <summary>The drive's software version.</summary>
         public string AocVersion { get; }
 
-        public string DatabaseVerison { get; }
+        public string DatabaseVersion { get; }
 
         public string BaseDrive { get; }
 
@@ -65,7 +65,7 @@ namespace DriveManagerCtrl.Source
         {
             int result = string.CompareOrdinal(AocVersion, other.AocVersion);
             if (result == 0)
-                result = string.CompareOrdinal(DatabaseVerison, other.DatabaseVerison);
+                result = string.CompareOrdinal(DatabaseVersion, other.DatabaseVersion);
             if (result == 0)
                 result = string.CompareOrdinal(BaseDrive, other.BaseDrive);
             return result;

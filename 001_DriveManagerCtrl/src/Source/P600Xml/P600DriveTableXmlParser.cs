@@ -113,8 +113,7 @@ namespace DriveManagerCtrl.Source.P600Xml
                         continue;
                     }
 
-                    string elementName = reader.LocalName;
-                    switch (elementName)
+                    switch (reader.LocalName)
                     {
                         case "DriveSeries":
                             record.DriveSeries = reader.ReadElementContentAsString();
@@ -232,7 +231,7 @@ namespace DriveManagerCtrl.Source.P600Xml
 
                 // Records whose UID is -2 are not stored; a duplicate UID replaces the earlier
                 // record in the same file.
-                if (record.OptionUID != -2)
+                if (record.OptionUID != XmlNone.Value)
                 {
                     _optionIndexRecordsInOneXmlFile[record.OptionUID] = record;
                 }

@@ -22,14 +22,14 @@ namespace DriveManagerCtrl.Source.P600Xml
             // Keys not present in the drive info become empty strings, so they can only match an
             // empty attribute and never parse as an option number.
             var driveInfoMap = P600XmlUtils.ParseDriveInfo(driveInfo);
-            driveInfoMap.TryGetValue("W", out string? powerSize);
-            driveInfoMap.TryGetValue("P", out string? phase);
-            driveInfoMap.TryGetValue("V", out string? voltage);
+            driveInfoMap.TryGetValue(DriveInfoTokens.Power, out string? powerSize);
+            driveInfoMap.TryGetValue(DriveInfoTokens.Phase, out string? phase);
+            driveInfoMap.TryGetValue(DriveInfoTokens.Voltage, out string? voltage);
 
-            driveInfoMap.TryGetValue("O1", out string? option1);
-            driveInfoMap.TryGetValue("O2", out string? option2);
-            driveInfoMap.TryGetValue("O3", out string? option3);
-            driveInfoMap.TryGetValue("O4", out string? option4);
+            driveInfoMap.TryGetValue(DriveInfoTokens.Option1, out string? option1);
+            driveInfoMap.TryGetValue(DriveInfoTokens.Option2, out string? option2);
+            driveInfoMap.TryGetValue(DriveInfoTokens.Option3, out string? option3);
+            driveInfoMap.TryGetValue(DriveInfoTokens.Option4, out string? option4);
 
             var stopWatch = Stopwatch.StartNew();
             ParserState parser = new ParserState(inputFilePath, language, powerSize ?? string.Empty, phase ?? string.Empty, voltage ?? string.Empty, option1 ?? string.Empty, option2 ?? string.Empty, option3 ?? string.Empty, option4 ?? string.Empty);
@@ -954,8 +954,8 @@ namespace DriveManagerCtrl.Source.P600Xml
                 {
 
                     // -2 marks a missing index or count, so such parameters get no choices.
-                    if (rec.ChoiceTableIndex == -2 ||
-                        rec.ChoiceCount == -2)
+                    if (rec.ChoiceTableIndex == XmlNone.Value ||
+                        rec.ChoiceCount == XmlNone.Value)
                         continue;
 
                     // The scan covers ChoiceCount consecutive entries from ChoiceTableIndex, for
@@ -1059,11 +1059,11 @@ namespace DriveManagerCtrl.Source.P600Xml
             /// Iterates the fitted options, which hold at most four entries, and probes the
             /// record's set.
             /// </summary>
-            private static bool Overlaps(HashSet<int> a, HashSet<int> b)
+            private static bool Overlaps(HashSet<int> fittedOptions, HashSet<int> optionUIDs)
             {
-                foreach (var item in a)
+                foreach (var item in fittedOptions)
                 {
-                    if (b.Contains(item))
+                    if (optionUIDs.Contains(item))
                         return true;
                 }
                 return false;
@@ -1078,14 +1078,14 @@ namespace DriveManagerCtrl.Source.P600Xml
                 // Add each valid parameter number to its group.
                 foreach ((_, P600ParameterRecord rec) in _driveData.ValidRecordsByParamIndex)
                 {
-                    if (_driveData.GroupRecordsByIndex.TryGetValue(rec.GroupTableIndex, out var listOfParams))
-                        listOfParams.ParameterNumbers.Add(rec.ParamNumber);
+                    if (_driveData.GroupRecordsByIndex.TryGetValue(rec.GroupTableIndex, out var group))
+                        group.ParameterNumbers.Add(rec.ParamNumber);
                 }
 
                 foreach ((_, P600GroupRecord groupRec) in _driveData.GroupRecordsByIndex)
                 {
                     // -2 marks the root. If several groups carry it, the last one enumerated wins.
-                    if (groupRec.ParentIndex == -2)
+                    if (groupRec.ParentIndex == XmlNone.Value)
                     {
                         _driveData.RootGroup = groupRec;
                         continue;
