@@ -1,4 +1,3 @@
-// File: DriveManagerCtrl/ControllerCommon.cs
 using System;
 using System.Windows.Forms;
 using System.Text;

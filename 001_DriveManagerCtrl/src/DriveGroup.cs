@@ -61,9 +61,9 @@ namespace DriveManagerCtrl
                 else
                 {
                     List<IParameter> parameters = new List<IParameter>();
-                    foreach (var subGroups in SubGroups)
+                    foreach (var subGroup in SubGroups)
                     {
-                        parameters.AddRange(subGroups.Parameters);
+                        parameters.AddRange(subGroup.Parameters);
                     }
                     return parameters;
                 }

@@ -1,4 +1,3 @@
-// DriveManagerCtrl/P400Drive.cs
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -76,14 +75,14 @@ namespace DriveManagerCtrl
         /// Builds a drive from an already-fetched snapshot without an attached session;
         /// the session is opened lazily on the first write.
         /// </summary>
-        public static Drive? FromSnapshot(DriveManager.Ipc.Contract.DriveSnapshot snap,
+        public static Drive? FromSnapshot(DriveSnapshot snap,
                                           DriveDescriptor descriptor, DriveType driveType)
         {
             return FromSnapshot(snap, descriptor, driveType, null);
         }
 
         /// <summary>Live variant: attaches the Helper session so SetValue writes go over IPC.</summary>
-        public static Drive? FromSnapshot(DriveManager.Ipc.Contract.DriveSnapshot snap,
+        public static Drive? FromSnapshot(DriveSnapshot snap,
                                           DriveDescriptor descriptor, DriveType driveType,
                                           HelperDriveSession? session)
         {
@@ -136,7 +135,7 @@ namespace DriveManagerCtrl
         {
             var storage = new SnapshotParamStorage(this, id.Number, dynProps);
             return new DriveParameter(this, id,
-                (IStaticProps)staticProps, (IDynamicProps)dynProps,
+                staticProps, dynProps,
                 isWritable, storage);
         }
 
@@ -242,10 +241,9 @@ namespace DriveManagerCtrl
                 // for replay.
                 if (_dynByNumber.TryGetValue(number, out var dyn))
                 {
-                    int rv;
                     // Applied to the local dyn props first so the UI shows the new value right
                     // away. The return code is ignored.
-                    dyn.SetCurrentValue(setup: 1, index: index, value: raw, retVal: out rv);
+                    dyn.SetCurrentValue(setup: 1, index: index, value: raw, retVal: out _);
                 }
                 RecordLocalWrite(id, raw);
                 // A local write always reports success.
@@ -324,8 +322,7 @@ namespace DriveManagerCtrl
             // No session (optimistic local mode).
             if (_dynByNumber.TryGetValue(paramID.Number, out var dyn))
             {
-                int rv;
-                dyn.SetCurrentValue(setup: 1, index: paramID.Index, value: rawValue, retVal: out rv);
+                dyn.SetCurrentValue(setup: 1, index: paramID.Index, value: rawValue, retVal: out _);
             }
             if (!RecordLocalWrite(paramID, rawValue)) return HandlePolledWrite(paramID, rawValue);
             return true;
@@ -372,7 +369,7 @@ namespace DriveManagerCtrl
 
         // Group-building mirrors P600Drive.CreateXmlDriveGroups but reads the
         // snapshot's raw groups + download sequence.
-        private void CreateSnapshotDriveGroups(DriveManager.Ipc.Contract.DriveSnapshot snap)
+        private void CreateSnapshotDriveGroups(DriveSnapshot snap)
         {
             // The first raw group is the root. Its first non-empty child becomes a top-level group
             // in its own right; other groups keep their children as subgroups.
@@ -421,7 +418,7 @@ namespace DriveManagerCtrl
             AllParametersGroup.SubGroups.Sort((x, y) => x.GroupId.CompareTo(y.GroupId));
         }
 
-        private void CreateSnapshotChildGroups(DriveManager.Ipc.Contract.RawGroupNodeDto majorGroup,
+        private void CreateSnapshotChildGroups(RawGroupNodeDto majorGroup,
                                                ref int majorGroupId, ref DriveGroup groupInstance)
         {
             // Replaces any existing subgroups, so the passed instance is rebuilt from scratch.
@@ -446,7 +443,7 @@ namespace DriveManagerCtrl
         }
 
         // Only parameters present in the drive are added to the group.
-        private void GetSnapshotGroupParameters(DriveManager.Ipc.Contract.RawGroupNodeDto node, DriveGroup group)
+        private void GetSnapshotGroupParameters(RawGroupNodeDto node, DriveGroup group)
         {
             foreach (int num in node.ParameterNumbers)
             {
@@ -471,7 +468,7 @@ namespace DriveManagerCtrl
             }
         }
 
-        private void CreateSnapshotDownloadOrder(DriveManager.Ipc.Contract.DriveSnapshot snap)
+        private void CreateSnapshotDownloadOrder(DriveSnapshot snap)
         {
             var all = GetAllParameterNumbers();
             foreach (int num in snap.DownloadSequence)

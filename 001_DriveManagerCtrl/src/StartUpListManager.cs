@@ -96,7 +96,7 @@ namespace DriveManagerCtrl
 		/// Clears changeable values first, so any parameter absent from the project's start-up list
 		/// ends up reset.
 		/// </summary>
-		public static bool ApplyParameterValuesFromTwinCatProjectToPlugin(TCatSysManagerLib.ITcSmTreeItem treeItem, Drive drive) {
+		public static bool ApplyParameterValuesFromTwinCatProjectToPlugin(ITcSmTreeItem treeItem, Drive drive) {
 			if (treeItem == null || drive == null) {
 				FileLogger.Log.Warn("ApplyParameterValuesToTwinCatProject: treeItem or drive is null");
 				return false;
@@ -193,8 +193,7 @@ namespace DriveManagerCtrl
 			}
 			// Example: index 8292 gives parameter number 100, accepted because it is below 4299.
 			i = (ushort)(i - 8192);
-			ushort n = 4299;
-			if (i < n) {
+			if (i < 4299) {
 				// Sub-index 0 maps to 0xFFFF; sub-index n maps to n-1, so sub-index 3 becomes 2.
 				if (s > 0) {
 					s--;

@@ -13,11 +13,11 @@ namespace DriveManagerCtrl.Source
 		/// Returns null unless both copies were created, so callers never get a half-built pair.
 		/// </summary>
 		public static BothDrives Create(DriveDescriptor driveDescriptor) {
-			var bd = new BothDrives(driveDescriptor);
-			if (bd._onlineDrive == null || bd._startupListDrive == null) {
+			var bothDrives = new BothDrives(driveDescriptor);
+			if (bothDrives._onlineDrive == null || bothDrives._startupListDrive == null) {
 				return null;
 			}
-			return bd;
+			return bothDrives;
 		}
 
 		private BothDrives(DriveDescriptor driveDescriptor) {

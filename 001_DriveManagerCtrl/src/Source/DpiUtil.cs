@@ -46,7 +46,7 @@ namespace DriveManagerCtrl.Source
             => (int)Math.Round(baselinePixels * GetScale(target));
         // Per-DPI cache for scaled images.
         // Key = (source-image identity, target-dpi).
-        private static readonly Dictionary<(object SrcId, int D), Image> _cache = new Dictionary<(object SrcId, int D), Image>();
+        private static readonly Dictionary<(object SrcId, int Dpi), Image> _cache = new Dictionary<(object SrcId, int Dpi), Image>();
         /// <summary>
         /// Returns src itself at or below 96 DPI, so callers must not dispose the result
         /// independently of the source.

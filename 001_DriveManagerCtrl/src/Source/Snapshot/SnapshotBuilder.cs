@@ -50,51 +50,51 @@ namespace DriveManagerCtrl.Source.Snapshot
             return new ParamIdDto { Number = id.Number, Index = (ushort)id.Index };
         }
 
-        internal static StaticPropsDto BuildStatic(IStaticProps cs)
+        internal static StaticPropsDto BuildStatic(IStaticProps staticProps)
         {
             return new StaticPropsDto
             {
-                DataType = cs.DataType,
-                Number = cs.Number,
-                IsShownInPcList = cs.IsShownInPcList,
-                IsStdBusReadOnly = cs.IsStdBusReadOnly,
-                IsArray = cs.IsArray,
-                ArrayLength = cs.ArrayLength,
-                IsEnumerated = cs.IsEnumerated,
-                DisplayResolution = cs.DisplayResolution,
-                DisplayFormat = cs.DisplayFormat,
-                ConversionFactor = cs.ConversionFactor,
-                DefaultValue = ValueDto.FromObject(Safe(() => cs.DefaultValue)),
-                NotWhileRunning = SafeBool(() => cs.NotWhileRunning),
-                ComponentCount = SafeInt(() => cs.ComponentCount),
-                ComponentSeparator = SafeStr(() => cs.ComponentSeparator),
+                DataType = staticProps.DataType,
+                Number = staticProps.Number,
+                IsShownInPcList = staticProps.IsShownInPcList,
+                IsStdBusReadOnly = staticProps.IsStdBusReadOnly,
+                IsArray = staticProps.IsArray,
+                ArrayLength = staticProps.ArrayLength,
+                IsEnumerated = staticProps.IsEnumerated,
+                DisplayResolution = staticProps.DisplayResolution,
+                DisplayFormat = staticProps.DisplayFormat,
+                ConversionFactor = staticProps.ConversionFactor,
+                DefaultValue = ValueDto.FromObject(Safe(() => staticProps.DefaultValue)),
+                NotWhileRunning = SafeBool(() => staticProps.NotWhileRunning),
+                ComponentCount = SafeInt(() => staticProps.ComponentCount),
+                ComponentSeparator = SafeStr(() => staticProps.ComponentSeparator),
             };
         }
 
-        internal static DynamicBlockDto BuildDynamic(IStaticProps cs, IDynamicProps cd)
+        internal static DynamicBlockDto BuildDynamic(IStaticProps staticProps, IDynamicProps dynProps)
         {
-            var b = new DynamicBlockDto();
+            var block = new DynamicBlockDto();
             // Each read is wrapped so one failing property leaves an empty string instead of
             // aborting the whole snapshot.
-            b.Name = SafeStr(() => { cd.GetName(out object o); return o; });
-            b.DisplayUnit = SafeStr(() => { cd.GetDisplayUnit(SETUP, out object o); return o; });
-            b.HelpText = SafeStr(() => { cd.GetHelpText(out object o); return o; });
+            block.Name = SafeStr(() => { dynProps.GetName(out object o); return o; });
+            block.DisplayUnit = SafeStr(() => { dynProps.GetDisplayUnit(SETUP, out object o); return o; });
+            block.HelpText = SafeStr(() => { dynProps.GetHelpText(out object o); return o; });
 
             // A non-array parameter, or an array reporting zero length, still gets one slot, so
             // index 0 is always present on the other side.
-            int count = (cs.IsArray != 0 && cs.ArrayLength > 0) ? cs.ArrayLength : 1;
-            bool enumerated = cs.IsEnumerated != 0;
+            int count = (staticProps.IsArray != 0 && staticProps.ArrayLength > 0) ? staticProps.ArrayLength : 1;
+            bool enumerated = staticProps.IsEnumerated != 0;
             for (int i = 0; i < count; ++i)
             {
-                b.CurrentValueByIndex.Add(ValueDto.FromObject(SafeCurrent(cd, i)));
-                b.StringCurrentValueByIndex.Add(ValueDto.FromObject(SafeStringCurrent(cd, i)));
-                b.MinByIndex.Add(ValueDto.FromObject(SafeMin(cd, i)));
-                b.MaxByIndex.Add(ValueDto.FromObject(SafeMax(cd, i)));
+                block.CurrentValueByIndex.Add(ValueDto.FromObject(SafeCurrent(dynProps, i)));
+                block.StringCurrentValueByIndex.Add(ValueDto.FromObject(SafeStringCurrent(dynProps, i)));
+                block.MinByIndex.Add(ValueDto.FromObject(SafeMin(dynProps, i)));
+                block.MaxByIndex.Add(ValueDto.FromObject(SafeMax(dynProps, i)));
                 // Non-enumerated entries get an empty list rather than null, so every per-index
                 // list keeps the same length as count.
-                b.EnumeratedChoicesByIndex.Add(enumerated ? BuildChoices(cd, i) : new List<ChoiceDto>());
+                block.EnumeratedChoicesByIndex.Add(enumerated ? BuildChoices(dynProps, i) : new List<ChoiceDto>());
             }
-            return b;
+            return block;
         }
 
         /// <summary>
@@ -102,37 +102,37 @@ namespace DriveManagerCtrl.Source.Snapshot
         /// </summary>
         private const int SETUP = 1;
 
-        private static object SafeCurrent(IDynamicProps cd, int index)
+        private static object SafeCurrent(IDynamicProps dynProps, int index)
         {
             // A failed read becomes null, which ValueDto carries across; readers of the snapshot
             // must accept null at any index.
-            try { cd.GetCurrentValue(SETUP, index, out object o); return o; }
+            try { dynProps.GetCurrentValue(SETUP, index, out object o); return o; }
             catch { return null; }
         }
-        private static object SafeStringCurrent(IDynamicProps cd, int index)
+        private static object SafeStringCurrent(IDynamicProps dynProps, int index)
         {
-            try { cd.GetStringCurrentValue(SETUP, index, out object o); return o; }
+            try { dynProps.GetStringCurrentValue(SETUP, index, out object o); return o; }
             catch { return null; }
         }
-        private static object SafeMin(IDynamicProps cd, int index)
+        private static object SafeMin(IDynamicProps dynProps, int index)
         {
-            try { cd.GetMin(SETUP, index, out object o); return o; }
+            try { dynProps.GetMin(SETUP, index, out object o); return o; }
             catch { return null; }
         }
-        private static object SafeMax(IDynamicProps cd, int index)
+        private static object SafeMax(IDynamicProps dynProps, int index)
         {
-            try { cd.GetMax(SETUP, index, out object o); return o; }
+            try { dynProps.GetMax(SETUP, index, out object o); return o; }
             catch { return null; }
         }
 
-        private static List<ChoiceDto> BuildChoices(IDynamicProps cd, int index)
+        private static List<ChoiceDto> BuildChoices(IDynamicProps dynProps, int index)
         {
             var list = new List<ChoiceDto>();
             try
             {
                 // A null enumerator or any exception yields the choices gathered so far, possibly
                 // none.
-                cd.GetEnumeratedValuesList(SETUP, index, out IEnumerator e);
+                dynProps.GetEnumeratedValuesList(SETUP, index, out IEnumerator e);
                 if (e == null) return list;
                 while (e.MoveNext())
                 {

@@ -10,24 +10,24 @@ namespace DriveManagerCtrl.Source.Snapshot
     /// </summary>
     internal sealed class SnapshotStaticProps : IStaticProps
     {
-        private readonly StaticPropsDto _s;
+        private readonly StaticPropsDto _dto;
 
-        public SnapshotStaticProps(StaticPropsDto dto) { _s = dto; }
+        public SnapshotStaticProps(StaticPropsDto dto) { _dto = dto; }
 
-        public int DataType { get { return _s.DataType; } }
-        public int Number { get { return _s.Number; } }
-        public int IsShownInPcList { get { return _s.IsShownInPcList; } }
-        public int IsStdBusReadOnly { get { return _s.IsStdBusReadOnly; } }
-        public int IsArray { get { return _s.IsArray; } }
-        public int ArrayLength { get { return _s.ArrayLength; } }
-        public int IsEnumerated { get { return _s.IsEnumerated; } }
-        public int DisplayResolution { get { return _s.DisplayResolution; } }
-        public int DisplayFormat { get { return _s.DisplayFormat; } }
-        public double ConversionFactor { get { return _s.ConversionFactor; } }
-        public object DefaultValue { get { return _s.DefaultValue.ToObject(); } }
-        public bool NotWhileRunning { get { return _s.NotWhileRunning; } }
-        public int ComponentCount { get { return _s.ComponentCount; } }
-        public string ComponentSeparator { get { return _s.ComponentSeparator ?? string.Empty; } }
+        public int DataType { get { return _dto.DataType; } }
+        public int Number { get { return _dto.Number; } }
+        public int IsShownInPcList { get { return _dto.IsShownInPcList; } }
+        public int IsStdBusReadOnly { get { return _dto.IsStdBusReadOnly; } }
+        public int IsArray { get { return _dto.IsArray; } }
+        public int ArrayLength { get { return _dto.ArrayLength; } }
+        public int IsEnumerated { get { return _dto.IsEnumerated; } }
+        public int DisplayResolution { get { return _dto.DisplayResolution; } }
+        public int DisplayFormat { get { return _dto.DisplayFormat; } }
+        public double ConversionFactor { get { return _dto.ConversionFactor; } }
+        public object DefaultValue { get { return _dto.DefaultValue.ToObject(); } }
+        public bool NotWhileRunning { get { return _dto.NotWhileRunning; } }
+        public int ComponentCount { get { return _dto.ComponentCount; } }
+        public string ComponentSeparator { get { return _dto.ComponentSeparator ?? string.Empty; } }
     }
 
     /// <summary>
@@ -37,10 +37,10 @@ namespace DriveManagerCtrl.Source.Snapshot
     /// </summary>
     internal sealed class SnapshotDynamicProps : IDynamicProps
     {
-        private DynamicBlockDto _d;
+        private DynamicBlockDto _block;
         private readonly Dictionary<int, int> _localOverrides = new Dictionary<int, int>();
 
-        public SnapshotDynamicProps(DynamicBlockDto dto) { _d = dto; }
+        public SnapshotDynamicProps(DynamicBlockDto dto) { _block = dto; }
 
         private HelperDriveSession _session;
         private ushort _number;
@@ -53,7 +53,7 @@ namespace DriveManagerCtrl.Source.Snapshot
 
         public void ApplyRefresh(DynamicBlockDto dto)
         {
-            _d = dto;
+            _block = dto;
             // Overrides are dropped because they were made against the previous block.
             _localOverrides.Clear();
         }
@@ -65,23 +65,23 @@ namespace DriveManagerCtrl.Source.Snapshot
             return list[index].ToObject();
         }
 
-        public void GetName(out object name) { name = _d.Name ?? string.Empty; }
-        public void GetDisplayUnit(int setup, out object unit) { unit = _d.DisplayUnit ?? string.Empty; }
-        public void GetHelpText(out object helpText) { helpText = _d.HelpText ?? string.Empty; }
+        public void GetName(out object name) { name = _block.Name ?? string.Empty; }
+        public void GetDisplayUnit(int setup, out object unit) { unit = _block.DisplayUnit ?? string.Empty; }
+        public void GetHelpText(out object helpText) { helpText = _block.HelpText ?? string.Empty; }
 
         public void GetCurrentValue(int setup, int index, out object value)
         {
             // A local override takes precedence over the snapshot value until ApplyRefresh clears
             // it.
             if (_localOverrides.TryGetValue(index, out int o)) { value = o; return; }
-            value = At(_d.CurrentValueByIndex, index);
+            value = At(_block.CurrentValueByIndex, index);
         }
 
         public void GetStringCurrentValue(int setup, int index, out object value)
         {
             // String values ignore local overrides, so after SetCurrentValue the numeric and
             // string forms can disagree.
-            value = At(_d.StringCurrentValueByIndex, index);
+            value = At(_block.StringCurrentValueByIndex, index);
         }
 
         public void SetCurrentValue(int setup, int index, int value, out int retVal)
@@ -91,8 +91,8 @@ namespace DriveManagerCtrl.Source.Snapshot
             retVal = (int)P600Services.eSetupRetVal.SETUP_OK;
         }
 
-        public void GetMin(int setup, int index, out object value) { value = At(_d.MinByIndex, index); }
-        public void GetMax(int setup, int index, out object value) { value = At(_d.MaxByIndex, index); }
+        public void GetMin(int setup, int index, out object value) { value = At(_block.MinByIndex, index); }
+        public void GetMax(int setup, int index, out object value) { value = At(_block.MaxByIndex, index); }
 
         public void IsValidValue(int setup, int index, int value, out int isValid)
         {
@@ -115,8 +115,8 @@ namespace DriveManagerCtrl.Source.Snapshot
             // must also match one of them by number. For min 0, max 10 and choices {1, 3}, the
             // value 2 is rejected.
             isValid = 1;
-            object min = At(_d.MinByIndex, index);
-            object max = At(_d.MaxByIndex, index);
+            object min = At(_block.MinByIndex, index);
+            object max = At(_block.MaxByIndex, index);
             if (min != null && value < System.Convert.ToInt64(min)) { isValid = 0; return; }
             if (max != null && value > System.Convert.ToInt64(max)) { isValid = 0; return; }
             var list = ChoicesAt(index);
@@ -138,11 +138,11 @@ namespace DriveManagerCtrl.Source.Snapshot
 
         private List<ChoiceDto> ChoicesAt(int index)
         {
-            if (index >= 0 && index < _d.EnumeratedChoicesByIndex.Count)
-                return _d.EnumeratedChoicesByIndex[index];
+            if (index >= 0 && index < _block.EnumeratedChoicesByIndex.Count)
+                return _block.EnumeratedChoicesByIndex[index];
             // An index without its own list reuses index 0's choices, matching how a single slot
             // is built for non-array parameters.
-            return _d.EnumeratedChoicesByIndex.Count > 0 ? _d.EnumeratedChoicesByIndex[0] : new List<ChoiceDto>();
+            return _block.EnumeratedChoicesByIndex.Count > 0 ? _block.EnumeratedChoicesByIndex[0] : new List<ChoiceDto>();
         }
     }
 }

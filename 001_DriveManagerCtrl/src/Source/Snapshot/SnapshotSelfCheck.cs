@@ -56,7 +56,7 @@ namespace DriveManagerCtrl.Source.Snapshot
             // A null drive yields a failing report with one error instead of throwing.
             if (drive == null) { report.Errors.Add("drive is null"); return report; }
 
-            foreach (System.Collections.Generic.KeyValuePair<IParameterID, IParameter> kv in drive.Parameters)
+            foreach (KeyValuePair<IParameterID, IParameter> kv in drive.Parameters)
             {
                 DriveParameter dp = kv.Value as DriveParameter;
                 // Entries that are not DriveParameter are skipped silently and are not counted in
@@ -112,8 +112,8 @@ namespace DriveManagerCtrl.Source.Snapshot
         private static void CompareDownloadOrder(Drive com, Drive snap, Report r)
         {
             r.FieldsCompared++;
-            System.Collections.Generic.List<IParameterID> a = com.DownloadOrder;
-            System.Collections.Generic.List<IParameterID> b = snap.DownloadOrder;
+            List<IParameterID> a = com.DownloadOrder;
+            List<IParameterID> b = snap.DownloadOrder;
             if (a.Count != b.Count)
                 r.Mismatches.Add(string.Format(CultureInfo.InvariantCulture, "DownloadOrder count: com={0} snap={1}", a.Count, b.Count));
             // Only the common prefix is compared position by position. For example, with counts 10
@@ -134,7 +134,7 @@ namespace DriveManagerCtrl.Source.Snapshot
                 if (!ReferenceEquals(a, b)) r.Mismatches.Add(path + ": group presence com=" + (a != null) + " snap=" + (b != null));
                 return;
             }
-            if (!string.Equals(a.FullName ?? string.Empty, b.FullName ?? string.Empty, System.StringComparison.Ordinal))
+            if (!string.Equals(a.FullName ?? string.Empty, b.FullName ?? string.Empty, StringComparison.Ordinal))
                 r.Mismatches.Add(path + " FullName: com=\"" + a.FullName + "\" snap=\"" + b.FullName + "\"");
             if (a.GroupId != b.GroupId)
                 r.Mismatches.Add(string.Format(CultureInfo.InvariantCulture, "{0} GroupId: com={1} snap={2}", path, a.GroupId, b.GroupId));
@@ -151,8 +151,8 @@ namespace DriveManagerCtrl.Source.Snapshot
             // Parameters ignored.
             if (a.SubGroups.Count == 0)
             {
-                System.Collections.Generic.List<IParameter> pa = a.Parameters;
-                System.Collections.Generic.List<IParameter> pb = b.Parameters;
+                List<IParameter> pa = a.Parameters;
+                List<IParameter> pb = b.Parameters;
                 if (pa.Count != pb.Count)
                     r.Mismatches.Add(string.Format(CultureInfo.InvariantCulture, "{0} Params count: com={1} snap={2}", path, pa.Count, pb.Count));
                 else for (int i = 0; i < pa.Count; i++)
@@ -220,10 +220,10 @@ namespace DriveManagerCtrl.Source.Snapshot
             {
                 // Each side goes through SafeOut, so a getter that throws compares as "<null>"
                 // instead of aborting the remaining indices.
-                CmpVal(report, tag, "CurrentValue[" + i + "]", SafeOut(new OutReader((int idx, out object v) => liveDyn.GetCurrentValue(Setup, idx, out v)), i), SafeOut(new OutReader((int idx, out object v) => snapDyn.GetCurrentValue(Setup, idx, out v)), i));
-                CmpVal(report, tag, "StringCurrentValue[" + i + "]", SafeOut(new OutReader((int idx, out object v) => liveDyn.GetStringCurrentValue(Setup, idx, out v)), i), SafeOut(new OutReader((int idx, out object v) => snapDyn.GetStringCurrentValue(Setup, idx, out v)), i));
-                CmpVal(report, tag, "Min[" + i + "]", SafeOut(new OutReader((int idx, out object v) => liveDyn.GetMin(Setup, idx, out v)), i), SafeOut(new OutReader((int idx, out object v) => snapDyn.GetMin(Setup, idx, out v)), i));
-                CmpVal(report, tag, "Max[" + i + "]", SafeOut(new OutReader((int idx, out object v) => liveDyn.GetMax(Setup, idx, out v)), i), SafeOut(new OutReader((int idx, out object v) => snapDyn.GetMax(Setup, idx, out v)), i));
+                CmpVal(report, tag, "CurrentValue[" + i + "]", SafeOut((int idx, out object v) => liveDyn.GetCurrentValue(Setup, idx, out v), i), SafeOut((int idx, out object v) => snapDyn.GetCurrentValue(Setup, idx, out v), i));
+                CmpVal(report, tag, "StringCurrentValue[" + i + "]", SafeOut((int idx, out object v) => liveDyn.GetStringCurrentValue(Setup, idx, out v), i), SafeOut((int idx, out object v) => snapDyn.GetStringCurrentValue(Setup, idx, out v), i));
+                CmpVal(report, tag, "Min[" + i + "]", SafeOut((int idx, out object v) => liveDyn.GetMin(Setup, idx, out v), i), SafeOut((int idx, out object v) => snapDyn.GetMin(Setup, idx, out v), i));
+                CmpVal(report, tag, "Max[" + i + "]", SafeOut((int idx, out object v) => liveDyn.GetMax(Setup, idx, out v), i), SafeOut((int idx, out object v) => snapDyn.GetMax(Setup, idx, out v), i));
 
                 if (isEnum)
                     CmpChoices(report, tag, i, liveDyn, snapDyn);
