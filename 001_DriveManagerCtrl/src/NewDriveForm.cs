@@ -211,8 +211,7 @@ namespace DriveManagerCtrl
                     _baseDrive = driveRecord.BaseDrive;
                 }
             }
-            string optionCombinations;
-            optionCombinations = Drive.GetValidOptionCombinations(_baseDrive, _databaseVersion);
+            string optionCombinations = Drive.GetValidOptionCombinations(_baseDrive, _databaseVersion);
             
             ParseOptionCombinations(optionCombinations);
 
@@ -319,40 +318,40 @@ namespace DriveManagerCtrl
                 // Each line of the combination text is split on ';'. Only the odd positions named
                 // by OptionLocation are read. For a line with eight fields, indices 1, 3, 5 and 7
                 // fill OptionA, OptionB, OptionC0 and OptionC1, and the even fields are ignored.
-                string[] strings = optionCombinations.Split('\n')[i].Split(';');
-                OptionList options = new OptionList {OptionA = null, OptionB = null, OptionC0 = null, OptionC1 = null};
-                for (int j = 0; j < strings.Length; j++)
+                string[] fields = optionCombinations.Split('\n')[i].Split(';');
+                OptionList combination = new OptionList {OptionA = null, OptionB = null, OptionC0 = null, OptionC1 = null};
+                for (int j = 0; j < fields.Length; j++)
                 {
-                    // A field equal to "NONE" leaves its property null, and the option lists skip it.
-                    if (strings[j] != "NONE")
+                    // A field equal to "NONE" leaves its property null, and the combination lists skip it.
+                    if (fields[j] != "NONE")
                     {
                         // OptionA is kept only when its text contains "EtherCAT" (a case-sensitive
-                        // match), so a line whose option A lacks it ends with OptionA null.
-                        if ((j == (int) OptionLocation.OptionA) && strings[j].Contains("EtherCAT"))
+                        // match), so a line whose combination A lacks it ends with OptionA null.
+                        if ((j == (int) OptionLocation.OptionA) && fields[j].Contains("EtherCAT"))
                         {
-                            options.OptionA = strings[j];
+                            combination.OptionA = fields[j];
                         }
                         if (j == (int) OptionLocation.OptionB)
                         {
-                            options.OptionB = strings[j];
+                            combination.OptionB = fields[j];
                         }
                         if (j == (int) OptionLocation.OptionC0)
                         {
-                            options.OptionC0 = strings[j];
+                            combination.OptionC0 = fields[j];
                         }
                         if (j == (int) OptionLocation.OptionC1)
                         {
-                            options.OptionC1 = strings[j];
+                            combination.OptionC1 = fields[j];
                         }
 
                     }
                 }
 
                 // Lines whose OptionA is null are dropped, so _options holds only combinations
-                // that include an EtherCAT option A.
-                if (options.OptionA != null)
+                // that include an EtherCAT combination A.
+                if (combination.OptionA != null)
                 {
-                    _options.Add(options);
+                    _options.Add(combination);
                 }
             }
 
@@ -441,7 +440,7 @@ namespace DriveManagerCtrl
                 string currentPudFile = Path.GetFileName(pudFile);
                 // Only file names are listed. OkButton_Click rebuilds the full path from the
                 // series.
-                pudSelectionComboBox.Items.Add(Path.GetFileName(currentPudFile));
+                pudSelectionComboBox.Items.Add(currentPudFile);
             }
 
             ConfigurePudComboBox();

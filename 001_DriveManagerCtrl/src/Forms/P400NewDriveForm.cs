@@ -294,38 +294,38 @@ namespace DriveManagerCtrl.Forms
         {
             // One combination per line. Fields are separated by ';' and read at the positions
             // given by OptionLocation.
-            string[] groupings = optionCombinations.Split('\n');
+            string[] lines = optionCombinations.Split('\n');
 
-            foreach (String s in groupings)
+            foreach (String line in lines)
             {
-                string[] optionList = s.Split(';');
+                string[] fields = line.Split(';');
                 OptionList optionListEntry = new OptionList();
 
-                for (int i = 0; i < optionList.Length; i++)
+                for (int i = 0; i < fields.Length; i++)
                 {
                     // A "NONE" field leaves its property null, and the option lists skip it.
-                    if (optionList[i] != "NONE")
+                    if (fields[i] != "NONE")
                     {
                         // Option A is stored only if it contains "EtherCAT". The whole entry is
                         // dropped below otherwise.
-                        if (i == (int)OptionLocation.OptionA && optionList[i].Contains("EtherCAT"))
+                        if (i == (int)OptionLocation.OptionA && fields[i].Contains("EtherCAT"))
                         {
-                            optionListEntry.OptionA = optionList[i];
+                            optionListEntry.OptionA = fields[i];
                         }
 
                         if (i == (int)OptionLocation.OptionB)
                         {
-                            optionListEntry.OptionB = optionList[i];
+                            optionListEntry.OptionB = fields[i];
                         }
 
                         if (i == (int)OptionLocation.OptionC0)
                         {
-                            optionListEntry.OptionC0 = optionList[i];
+                            optionListEntry.OptionC0 = fields[i];
                         }
 
                         if (i == (int)OptionLocation.OptionC1)
                         {
-                            optionListEntry.OptionC1 = optionList[i];
+                            optionListEntry.OptionC1 = fields[i];
                         }
                     }
 
@@ -425,8 +425,8 @@ namespace DriveManagerCtrl.Forms
             {
                 // Only the file name is listed. OkButton_Click rebuilds the full path from the
                 // shared source path and the series.
-                string pudFileFullPath = Path.GetFileName(entry);
-                pudSelectionComboBox.Items.Add(Path.GetFileName(pudFileFullPath));
+                string pudFileName = Path.GetFileName(entry);
+                pudSelectionComboBox.Items.Add(pudFileName);
             }
 
             ConfigurePudComboBox();

@@ -220,10 +220,10 @@ namespace DriveManagerCtrl.Forms
 
             voltageComboBox.Items.Clear();
 
-            foreach (var volatage in P600DriveManager.GetDisplayVoltagePhaseTexts(_driveSeries, softwareVersionComboBox.Text, powerSizeComboBox.Text))
+            foreach (var voltage in P600DriveManager.GetDisplayVoltagePhaseTexts(_driveSeries, softwareVersionComboBox.Text, powerSizeComboBox.Text))
             {
-                int idx = voltageComboBox.Items.Add(volatage);
-                if (volatage == sel)
+                int idx = voltageComboBox.Items.Add(voltage);
+                if (voltage == sel)
                     selectIdx = idx;
             }
 
@@ -241,10 +241,10 @@ namespace DriveManagerCtrl.Forms
         {
             // The drive info string is built from the series plus the version, power size and
             // voltage texts, so those three must be selected first.
-            string driveSerial =
+            string driveInfoString =
                 P600DriveManager.GetDriveInfoString(_driveSeries, softwareVersionComboBox.Text, powerSizeComboBox.Text, voltageComboBox.Text);
 
-            _driveDescriptor = new DriveDescriptor(_driveSeries, softwareVersionComboBox.Text, driveSerial,
+            _driveDescriptor = new DriveDescriptor(_driveSeries, softwareVersionComboBox.Text, driveInfoString,
                                             optionAtextBox.Text, optionBcomboBox.Text);
 
             // Stored among recently created drives before closing. Because okButton carries
