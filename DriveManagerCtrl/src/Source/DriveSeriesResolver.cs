@@ -4,9 +4,9 @@ namespace DriveManagerCtrl.Source
 {
     /// <summary>
     /// Single source of truth for mapping a raw ESI SubType name to its canonical
-    /// Pelvavel drive-series code. Вместо того чтобы во всех файлах писать
-    /// <c>Name.Substring(0, 6) == "FC280F"</c>, вызывайте
-    /// <see cref="ToCanonicalSeries"/> — он возвращает готовый код серии.
+    /// Pelvavel drive-series code. Instead of writing
+    /// <c>Name.Substring(0, 6) == "FC280F"</c> in every file, call
+    /// <see cref="ToCanonicalSeries"/>: it returns the finished series code.
     /// </summary>
     public static class DriveSeriesResolver
     {
